@@ -354,13 +354,14 @@ public class CustomizeController : MonoBehaviour
         chooseKicker = -1;
         UIController.instance.onMusic(12);
         // iTween shrinks the popup horizontally to zero width and then calls
-        // setActiveFalsePopupOff on the target object, passing it the panel to hide.
+        // setActiveFalsePopupOff on the target object, passing it the popup itself, whose parent
+        // the handler hides.
         iTween.ScaleTo(kickerListParent.transform.GetChild(0).gameObject,
                           iTween.Hash("scale", new Vector3(0, 1, 1),
                                       "time", 0.25f,
                                       "easetype", iTween.EaseType.easeOutQuint,
                                       "oncomplete", "setActiveFalsePopupOff",
-                                      "oncompleteparams", kickerListParent));
+                                      "oncompleteparams", kickerListParent.transform.GetChild(0).gameObject));
     }
 
     public void changeKicker(string ID)
@@ -632,11 +633,9 @@ public class CustomizeController : MonoBehaviour
         formationList.GetChild(2).GetChild(2).gameObject.SetActive(false);
         if (i < 10)
         {
-            // The variant is taken from the formationChoose field, not from i. Callers set the
-            // field before calling this method.
-            formationList.GetChild(0).GetChild(formationChoose % 10).gameObject.SetActive(true);
-            Transform formation = formationList.GetChild(0).GetChild(formationChoose % 10);
-            JSONNode dataMap = JSONNode.Parse(StaticVar.Formation_5)[formationChoose % 10];
+            formationList.GetChild(0).GetChild(i % 10).gameObject.SetActive(true);
+            Transform formation = formationList.GetChild(0).GetChild(i % 10);
+            JSONNode dataMap = JSONNode.Parse(StaticVar.Formation_5)[i % 10];
             foreach (Transform kicker in formation.transform)
             {
                 // Each kicker object's name is its 1-based slot number and indexes the layout
@@ -649,9 +648,9 @@ public class CustomizeController : MonoBehaviour
         }
         else if (i < 20)
         {
-            formationList.GetChild(1).GetChild(formationChoose % 10).gameObject.SetActive(true);
-            Transform formation = formationList.GetChild(1).GetChild(formationChoose % 10);
-            JSONNode dataMap = JSONNode.Parse(StaticVar.Formation_6)[formationChoose % 10];
+            formationList.GetChild(1).GetChild(i % 10).gameObject.SetActive(true);
+            Transform formation = formationList.GetChild(1).GetChild(i % 10);
+            JSONNode dataMap = JSONNode.Parse(StaticVar.Formation_6)[i % 10];
             foreach (Transform kicker in formation.transform)
             {
                 string t = dataMap[int.Parse(kicker.name) - 1];
@@ -660,9 +659,9 @@ public class CustomizeController : MonoBehaviour
         }
         else
         {
-            formationList.GetChild(2).GetChild(formationChoose % 10).gameObject.SetActive(true);
-            Transform formation = formationList.GetChild(2).GetChild(formationChoose % 10);
-            JSONNode dataMap = JSONNode.Parse(StaticVar.Formation_7)[formationChoose % 10];
+            formationList.GetChild(2).GetChild(i % 10).gameObject.SetActive(true);
+            Transform formation = formationList.GetChild(2).GetChild(i % 10);
+            JSONNode dataMap = JSONNode.Parse(StaticVar.Formation_7)[i % 10];
             foreach (Transform kicker in formation.transform)
             {
                 string t = dataMap[int.Parse(kicker.name) - 1];

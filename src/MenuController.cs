@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using SimpleJSON;
-using Stores;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -556,12 +555,11 @@ public class MenuController : MonoBehaviour
 			// and stores the key, so every later chest is random.
 			if (PlayerPrefs.HasKey("Lucky0"))
 			{
-				// These weights sum to 70, so rolls 70..99 (30%) reach the final else and give a
-				// 3-star kicker. The zero weight means the 5000-gold branch is never taken.
+				// Sums to 100; the final 1 is the else branch that gives a 3-star kicker.
 				int[] chances = new int[]
 				{
 					31,
-					0,
+					30,
 					10,
 					3,
 					20,

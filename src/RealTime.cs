@@ -123,6 +123,7 @@ public class RealTime : MonoBehaviour
             {
                 keyGiftGetTemp = date + "_1_" + day;
                 stringFirstGift = date + "_1_" + convertSecondToMinute(day);
+                SaveGame.instance.setKey(keyGiftGetTemp, StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.gift]);
             }
             else
             {

@@ -220,9 +220,8 @@ public class ShopController : MonoBehaviour
                     g.GetChild(4).GetChild(0).GetChild(0).GetComponent<Text>().text = StaticVar.convertGoldIntToString((int)(int.Parse(data.cost) * 0.8f)) + "";
                     g.GetChild(6).GetChild(0).GetChild(0).GetChild(0).GetChild(0).GetComponent<Text>().text = data.force + "";
                     g.GetChild(6).GetChild(0).GetChild(1).GetChild(0).GetChild(0).GetComponent<Text>().text = data.gold + "";
-                    // Plain string concatenation, so maxSpeed and minSpeed are joined as text
-                    // before " - ".
-                    g.GetChild(6).GetChild(0).GetChild(2).GetChild(0).GetChild(0).GetComponent<Text>().text = data.maxSpeed + data.minSpeed + " - " + data.maxSpeed;
+                    // The same range as the kicker's card: maxSpeed - minSpeed, then maxSpeed.
+                    g.GetChild(6).GetChild(0).GetChild(2).GetChild(0).GetChild(0).GetComponent<Text>().text = (data.maxSpeed - data.minSpeed) + " - " + data.maxSpeed;
                 }
             }
         }

@@ -6,12 +6,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using UnityEngine.Events;
-using LormeTix.Analysis;
 using LormeTix.Bridge;
-using LormeTix.User;
 using Spine.Unity;
 using Spine;
-using Facebook.Unity;
 
 /// <summary>
 /// Scene-wide singleton for the match UI. Other scripts reach it through UIController.instance and
@@ -19,6 +16,7 @@ using Facebook.Unity;
 /// </summary>
 public class UIController : MonoBehaviour {
     public static UIController instance;
+    public enum TypeMusicSound { BuyCoin = 15 }
     public GameObject loadingPanel;
     public GameObject goalPanel;
     public GameObject  changeTurnPanel;
