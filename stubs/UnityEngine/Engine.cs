@@ -40,6 +40,9 @@ namespace UnityEngine
             PlayerPrefs.Open(null);
         }
 
+        /// <summary>Every live object, active or not, in the order they were made.</summary>
+        public static GameObject[] Objects() { return objects.ToArray(); }
+
         /// <summary>Runs frames for the given seconds of real time.</summary>
         public static void Run(float seconds)
         {

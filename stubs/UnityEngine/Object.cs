@@ -85,6 +85,15 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>The components of type T the object has; none is added.</summary>
+        public T[] GetComponents<T>() where T : class
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in components)
+                if (c is T t && !c.destroyed) found.Add(t);
+            return found.ToArray();
+        }
+
         /// <summary>Finds an active object by name.</summary>
         public static GameObject Find(string name)
         {
