@@ -1,0 +1,189 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MatchTests : GameTest
+{
+    static SingleplayController Match { get { return SingleplayController.instance; } }
+    static Vector2 Position(string path) { return Get(path).transform.position; }
+
+    static void LoadLevel(int level)
+    {
+        PlayerPrefs.SetInt(StaticVar.keySaveGame[7], level);
+        Do("UIController loadSingleplayer " + level, "wait 1");
+    }
+
+    static void StartLevel(int level)
+    {
+        LoadLevel(level);
+        Do("UIController readyPlay", "wait 1.2");
+    }
+
+    [Fact]
+    public void TheTurnPassesToTheBotWhenTheShotBallRestsAndTheBotShoots()
+    {
+        StartLevel(0);
+        Assert.Equal(StaticVar.IDShoot[0], Match.IDTurn);
+        Assert.Equal("Player 1 Turn", Text("ChangeTurnPanel/0"));
+        Transform kicker = Joystick.instance.kickerTurn.kickerGameObject.transform;
+        float y = kicker.position.y;
+        Do("drag 0 -5 0 -8", "wait 0.2");
+        Assert.Equal(1, Match.shootCount[0]);
+        Assert.True(kicker.position.y > y);
+        Do("wait 3.3");
+        Assert.Equal(StaticVar.IDShoot[2], Match.IDTurn);
+        Assert.Equal(0, Match.shootCount[1]);
+        Do("wait 2");
+        Assert.Equal(1, Match.shootCount[1]);
+        Assert.Equal(2, Joystick.instance.kickerTurn.kicker.teamNumber);
+        Assert.True(Joystick.instance.kickerTurn.kickerGameObject.transform.position.y < Joystick.instance.kickerTurn.kickerInfo.location.y);
+    }
+
+    [Fact]
+    public void AGoalScoresForTheOtherSideAndTheSideThatConcededKicksOff()
+    {
+        StartLevel(0);
+        Do("drag 0 -5 0 -8", "hit Ball Team_1/2", "hit Ball Team_1/3", "hit Ball Goal_2");
+        Assert.Equal("1:0", Text("Score"));
+        Assert.True(Active("GoalPanel"));
+        Do("wait 4");
+        Assert.False(Active("GoalPanel"));
+        Assert.Equal(StaticVar.IDShoot[2], Match.IDTurn);
+        Assert.Equal(new Vector2(0, -0.3f), Position("Ball"));
+    }
+
+    [Fact]
+    public void AFreshBallTouchedOnceIsADeadBallAndTheTurnPassesOnce()
+    {
+        StartLevel(0);
+        Do("drag 0 -5 0 -8", "hit Ball Team_1/2", "hit Ball Goal_2");
+        Assert.True(Active("DeadBallPanel"));
+        Assert.Equal("0:0", Text("Score"));
+        Do("wait 4");
+        Assert.False(Active("DeadBallPanel"));
+        Assert.Equal(StaticVar.IDShoot[2], Match.IDTurn);
+        Assert.Equal(0, Match.shootCount[1]);
+        Do("wait 0.5");
+        Assert.Equal(StaticVar.IDShoot[2], Match.IDTurn);
+    }
+
+    [Fact]
+    public void OwnGoalsBouncesAndTheTableEdgeAreCounted()
+    {
+        StartLevel(0);
+        Do("drag 0 -5 0 -8", "hit Ball Team_1/2", "hit Ball Team_1/3", "hit Ball Goal_1");
+        Assert.Equal(1, Match.ownGoal[0]);
+        Assert.Equal("0:1", Text("Score"));
+        Do("wait 4");
+        Assert.Equal(StaticVar.IDShoot[0], Match.IDTurn);
+        Get("Ball").transform.position = new Vector3(7, 0, 0);
+        Do("wait 0.1");
+        Assert.Equal(new Vector2(0, -0.3f), Position("Ball"));
+        Do("wait 1", "drag 0 -5 0 -8", "hit Ball Border", "hit Ball Border", "hit Ball Border", "hit Ball Team_1/2", "hit Ball Team_1/3", "hit Ball Goal_2");
+        Assert.Equal("1:1", Text("Score"));
+        Assert.Equal(1, Match.goal5Bounce[0]);
+        Assert.Equal(1, Match.goal2BounceTeam[0]);
+    }
+
+    [Fact]
+    public void AnUnusedTurnCountsDownAndPasses()
+    {
+        StartLevel(0);
+        Assert.Equal("10", Text("TimeTurn1"));
+        Do("wait 1");
+        Assert.Equal("9", Text("TimeTurn1"));
+        Do("wait 9.5");
+        Assert.Equal(StaticVar.IDShoot[2], Match.IDTurn);
+        Assert.False(Joystick.instance.shootReady && Match.IDTurn == StaticVar.IDShoot[0]);
+    }
+
+    [Fact]
+    public void FullTimeOffersMoreTimeOnceThenAWinPaysAndUnlocksTheNextLevel()
+    {
+        LoadLevel(9);
+        Match.time = 2;
+        Do("UIController readyPlay", "wait 1.2", "drag 0 -5 0 -8", "hit Ball Team_1/2", "hit Ball Team_1/3", "hit Ball Goal_2", "wait 7");
+        Assert.True(Active("PlusTimePanel"));
+        Assert.Equal("This is your record !", Text("PlusTimePanel/4/0"));
+        Do("SingleplayController moreTime true", "wait 0.5");
+        Assert.False(Active("PlusTimePanel"));
+        Assert.InRange(Match.time, 59, 60);
+        Match.time = 0.5f;
+        Do("wait 10");
+        Assert.False(Active("PlusTimePanel"));
+        Assert.True(Active("DeadPanel"));
+        Assert.Equal(10, PlayerPrefs.GetInt(StaticVar.keySaveGame[7]));
+        Assert.Equal(1, PlayerPrefs.GetInt(StaticVar.keySaveGame[22]));
+        Assert.Equal(150 + 20 + 20 + 20, Coins);
+        Assert.NotEqual("Null", Key(18).Split('_')[0]);
+        Assert.Equal(11, PlayerPrefs.GetInt(StaticVar.keySaveGame[21]));
+        Assert.True(Active("NoticationPanel/2"));
+    }
+
+    [Fact]
+    public void TwoPlayersPlayWithTheirNamesAndFormations()
+    {
+        PlayerPrefs.SetInt(StaticVar.keySaveGame[21], 11);
+        Do("MultiplayerPanel SetActive true", "MultiplayerPanel/0/0 text Alice", "MultiplayerPanel/1/0 text Bob",
+            "CustomizeController chooseFormationPlayer2 10", "UIController loadMultiplayer", "wait 1");
+        MultiController match = MultiController.instance;
+        Assert.Equal("Alice", Text("TopPanel/2/0"));
+        Assert.Equal("Bob", Text("TopPanel/3/0"));
+        Assert.Equal(5, Get("Team_1").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+        Assert.Equal(6, Get("Team_2").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+        Do("UIController readyPlay", "wait 1.2");
+        Assert.Equal("Alice Turn", Text("ChangeTurnPanel/0"));
+        Do("drag 0 -5 0 -8", "wait 4.5");
+        Assert.Equal(StaticVar.IDShoot[1], match.IDTurn);
+        Assert.Equal("Bob Turn", Text("ChangeTurnPanel/0"));
+        Do("drag 0 5 0 8", "wait 0.2");
+        Assert.Equal(1, match.shootCount[1]);
+        Assert.True(Joystick.instance.kickerTurn.kickerGameObject.transform.position.y < Joystick.instance.kickerTurn.kickerInfo.location.y);
+        match.time = 0.1f;
+        Do("wait 7", "MultiController moreTime false", "wait 4");
+        Assert.True(Active("DeadPanel"));
+        Assert.Equal(100 + 10, Coins);
+    }
+
+    [Fact]
+    public void PauseStopsTheClockAndTheEndButtonsReplayGoOnOrLeave()
+    {
+        PlayerPrefs.SetInt(StaticVar.keySaveGame[7], 2);
+        Do("UIController loadSingleplayer 1", "wait 1", "UIController readyPlay", "wait 1");
+        Do("UIController pause 0");
+        string clock = Text("Time");
+        Do("wait 2");
+        Assert.Equal(clock, Text("Time"));
+        Assert.Equal("0:0", Text("PausePanel/0/0/4"));
+        Do("UIController pause 1", "wait 2");
+        Assert.NotEqual(clock, Text("Time"));
+        SingleplayController first = Match;
+        Do("UIController reset", "wait 1");
+        Assert.NotSame(first, Match);
+        Assert.Equal(1, Mode.instance.level);
+        Assert.Equal(new Vector2(-4, 5), Position("Team_2/3"));
+        Do("UIController nextMap", "wait 1");
+        Assert.Equal(2, Mode.instance.level);
+        Assert.Equal(new Vector2(0, 5), Position("Team_2/3"));
+        Do("UIController loadMenu", "wait 1");
+        Assert.NotNull(MenuController.instance);
+        Assert.Single(Engine.Objects(), o => o.name == "DontDestroyOnload");
+        Assert.False(StaticVar.checkMode());
+    }
+
+    [Fact]
+    public void TheKickerIsTheNearestToTheBallAndCanBeCycledOrTapped()
+    {
+        LoadLevel(0);
+        Get("Ball").transform.position = new Vector3(-2, -6, 0);
+        Do("UIController readyPlay", "wait 1.2");
+        Assert.Equal(2, Joystick.instance.kickerTurn.kicker.locationNumber);
+        Assert.Equal(new Vector2(-2, -7), Position("Circle"));
+        int[] cycled = Enumerable.Range(0, 4).Select(i => { Do("Joystick changeKicker"); return Joystick.instance.kickerTurn.kicker.locationNumber; }).ToArray();
+        Assert.Equal(new[] { 2, 3, 4, 5 }, cycled.OrderBy(n => n));
+        Assert.Equal(2, cycled[3]);
+        Do("drag 2 -3 2 -6", "wait 0.2");
+        Assert.Equal(5, Joystick.instance.kickerTurn.kicker.locationNumber);
+        Assert.True(Position("Team_1/4").y > -3);
+    }
+}
