@@ -13,6 +13,7 @@ public static class Program
             : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "TableFootball", "prefs.json");
         Host.Start(prefs);
         Host.Run(Console.In);
+        UnityEngine.PlayerPrefs.Save();
         Console.WriteLine("Input ended; " + UnityEngine.Engine.errors.Count + " script exceptions.");
     }
 }

@@ -175,6 +175,7 @@ public static class Scenes
         Make<Text>("TurnMirror", ui.changeTurnPanel.transform);
         ui.deadBallPanel = Make("DeadBallPanel", null, false);
         ui.pausePanel = Make("PausePanel", null, false);
+        Make<UIEffect>("Window", ui.pausePanel.transform);
         ui.deadPanel = Make("DeadPanel", null, false);
         ui.plusTimePanel = Make("PlusTimePanel", null, false);
         ui.topPanel = Make("TopPanel");

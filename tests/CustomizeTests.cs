@@ -75,7 +75,9 @@ public class CustomizeTests : GameTest
         blocks[0]["Block"].AsInt = 3;
         PlayerPrefs.SetString(StaticVar.keySaveGame[29], blocks.ToString());
         SaveGame.instance.changeCoin(1000);
-        Do("CustomizeController loadKicker", "Kicker_1 upgrade Kicker_1");
+        Do("CustomizeController loadKicker");
+        Assert.True(Get("Kicker_1/4").activeSelf);
+        Do("Kicker_1 upgrade Kicker_1");
         Assert.True(Get("UpgradePanel").activeSelf);
         Assert.Equal("You want use 1,000 gold to upgrades kicker !!!", Text("UpgradePanel/0/0"));
         Do("CustomizeController upgradeOk");

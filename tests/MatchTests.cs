@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -185,5 +186,24 @@ public class MatchTests : GameTest
         Do("drag 2 -3 2 -6", "wait 0.2");
         Assert.Equal(5, Joystick.instance.kickerTurn.kicker.locationNumber);
         Assert.True(Position("Team_1/4").y > -3);
+    }
+
+    [Fact]
+    public void TheBotAimsThroughTheBallAtGoalOneWhenTrailingAndLooserWhenLeading()
+    {
+        StartLevel(0);
+        Rigidbody2D body = Joystick.instance.kickerTurn.kickerGameObject.GetComponent<Rigidbody2D>();
+        float Miss(List<int> score)
+        {
+            Vector2 ball = Position("Ball");
+            Vector2 aim = ball - ((Vector2)Position("Goal_1") - ball).normalized * StaticVar.radius - body.position;
+            Bot.instance.shoot(score);
+            Do("wait 1.1");
+            float miss = Mathf.Abs(Vector2.SignedAngle(aim, body.velocity));
+            body.velocity = Vector2.zero;
+            return miss;
+        }
+        Assert.InRange(Miss(new List<int> { 1, 0 }), 0, 0.1f);
+        Assert.InRange(Miss(new List<int> { 0, 3 }), 1, 40);
     }
 }
