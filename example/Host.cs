@@ -4,7 +4,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -53,9 +52,16 @@ public static class Host
                 case "show":
                     Show(Find(words[1]).transform, "");
                     return true;
-                default:
-                    Tap(Find(words[0]), words[1], words.Length > 2 ? string.Join(" ", words.Skip(2)) : null);
+                case "tap":
+                    Tap(words[1]);
                     break;
+                case "type":
+                    InputField field = Showing(words[1]).GetComponents<InputField>().FirstOrDefault();
+                    if (field == null) throw new ArgumentException(words[1] + " has no input field");
+                    field.text = string.Join(" ", words.Skip(2));
+                    break;
+                default:
+                    throw new ArgumentException("no such command");
             }
         }
         catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
@@ -84,56 +90,24 @@ public static class Host
         return g;
     }
 
+    static GameObject Showing(string path)
+    {
+        GameObject g = Find(path);
+        if (!g.activeInHierarchy) throw new ArgumentException(path + " is not showing");
+        return g;
+    }
+
     /// <summary>
-    /// A button press: calls the method, or sets the property, on the object's scripts first, then
-    /// on the object itself and its other components, as a Button's onClick may, with the argument
-    /// read as the parameter's type.
+    /// A press of the button on a showing object: it does what the scene wired it to. An exception
+    /// its handler throws is a script's, logged as Unity does.
     /// </summary>
-    static void Tap(GameObject target, string name, string argument)
+    static void Tap(string path)
     {
-        object[] receivers = target.GetComponents<MonoBehaviour>().Cast<object>()
-            .Append(target).Concat(target.GetComponents<Component>()).ToArray();
-        foreach (object receiver in receivers)
-        {
-            foreach (MethodInfo m in receiver.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == name))
-            {
-                ParameterInfo[] p = m.GetParameters();
-                if (p.Length != (argument == null ? 0 : 1)) continue;
-                object[] args = argument == null ? null : new[] { Parse(argument, p[0].ParameterType) };
-                Invoke(() => m.Invoke(receiver, args));
-                return;
-            }
-            PropertyInfo property = receiver.GetType().GetProperty(name);
-            FieldInfo field = receiver.GetType().GetField(name);
-            if (argument != null && property?.SetMethod != null)
-            {
-                property.SetValue(receiver, Parse(argument, property.PropertyType));
-                return;
-            }
-            if (argument != null && field != null && receiver is Component && !(receiver is MonoBehaviour))
-            {
-                field.SetValue(receiver, Parse(argument, field.FieldType));
-                return;
-            }
-        }
-        throw new ArgumentException(target.name + " has no " + name + (argument == null ? "()" : "(argument)"));
-    }
-
-    static void Invoke(Action call)
-    {
-        try { call(); }
-        catch (TargetInvocationException e) { Engine.LogException(e.InnerException); }
-    }
-
-    static object Parse(string s, Type type)
-    {
-        if (type == typeof(string)) return s;
-        if (type == typeof(int) || type == typeof(long)) return Convert.ChangeType(int.Parse(s), type);
-        if (type == typeof(float)) return Number(s);
-        if (type == typeof(bool)) return bool.Parse(s);
-        GameObject g = Find(s);
-        if (type == typeof(GameObject)) return g;
-        return typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(type).Invoke(g, null);
+        GameObject g = Showing(path);
+        Button button = g.GetComponents<Button>().FirstOrDefault();
+        if (button == null) throw new ArgumentException(path + " has no button");
+        try { button.onClick(g); }
+        catch (Exception e) { Engine.LogException(e); }
     }
 
     /// <summary>A finger pressed at from, moved and lifted at to, over a dozen frames.</summary>
@@ -151,12 +125,12 @@ public static class Host
     }
 
     /// <summary>
-    /// A contact that physics would report: a trigger when either collider is one, else a
-    /// collision that begins and ends.
+    /// A contact that physics would report between two enabled colliders: a trigger when either
+    /// is one, else a collision that begins and ends.
     /// </summary>
     static void Hit(GameObject a, GameObject b)
     {
-        Collider2D ca = a.GetComponents<Collider2D>().FirstOrDefault(), cb = b.GetComponents<Collider2D>().FirstOrDefault();
+        Collider2D ca = Collider(a), cb = Collider(b);
         if ((ca != null && ca.isTrigger) || (cb != null && cb.isTrigger))
         {
             a.SendMessage("OnTriggerEnter2D", cb);
@@ -167,6 +141,13 @@ public static class Host
         b.SendMessage("OnCollisionEnter2D", new Collision2D(a));
         a.SendMessage("OnCollisionExit2D", new Collision2D(b));
         b.SendMessage("OnCollisionExit2D", new Collision2D(a));
+    }
+
+    static Collider2D Collider(GameObject g)
+    {
+        Collider2D c = g.GetComponents<Collider2D>().FirstOrDefault(k => k.enabled);
+        if (c == null || !g.activeInHierarchy) throw new ArgumentException(g.name + " has no enabled collider");
+        return c;
     }
 
     static void Show(Transform t, string indent)

@@ -9,34 +9,35 @@ public class CustomizeTests : GameTest
     public void AKickerChosenForASlotJoinsBothLineupsAndTheChooserCloses()
     {
         SaveGame.instance.changeCoin(15000);
-        Do("Kicker_9 buy Kicker_9", "MenuController changePanel -1", "wait 2");
-        Do("CustomizeController chooseKickerClickDown TeamPanel/0/0/0/0/2");
+        Do("tap CustomizeTab", "wait 2", "tap Kicker_9/2", "tap TeamPanel/0/0/0/0/2");
         Assert.True(Active("KickerListParent"));
-        Do("Kicker_9 chooseKicker", "wait 0.5");
+        Do("tap Kicker_9/1", "wait 0.5");
         Assert.Equal("Kicker_9", (string)JSON.Parse(Key(1))[2]);
         Assert.Equal(Key(1), Key(2));
         Assert.Equal("Kicker_9", Mode.instance.kickerInfoTeam_1[2].iD);
         Assert.Equal("Kicker_9", Get("TeamPanel/0/0/0/0/2/0").GetComponent<Image>().sprite.name);
         Assert.False(Get("KickerListParent").activeSelf);
         Assert.True(Active("CustomizePanel"));
-        Do("CustomizeController chooseKickerClickDown TeamPanel/0/0/0/0/0", "Kicker_2 chooseKicker");
-        Assert.True(Active("KickerListParent"));
+        Do("tap TeamPanel/0/0/0/0/0");
+        Refused("tap Kicker_2/1");
+        Do("tap KickerListParent/0/1", "wait 0.5");
+        Assert.False(Get("KickerListParent").activeSelf);
         Assert.Equal("Kicker_1", (string)JSON.Parse(Key(1))[0]);
     }
 
     [Fact]
     public void FormationsAreChosenOnlyBelowTheUnlockLimit()
     {
-        Do("CustomizeController chooseFormation 1");
+        Do("tap CustomizeTab", "wait 0.6", "tap KickerPanel/0/0/1/0/0/1");
         Assert.Equal(1, PlayerPrefs.GetInt(StaticVar.keySaveGame[3]));
         Assert.True(Get("TeamPanel/0/0/0/1").activeSelf);
         Assert.False(Get("TeamPanel/0/0/0/0").activeSelf);
         Assert.Equal("Team 2", Text("TeamPanel/0/2/2"));
-        Do("CustomizeController chooseFormation 10", "CustomizeController chooseFormationNext", "CustomizeController chooseFormationNext");
+        Do("tap KickerPanel/0/0/1/0/1/0", "tap TeamPanel/0/2/1", "tap TeamPanel/0/2/1");
         Assert.Equal(2, PlayerPrefs.GetInt(StaticVar.keySaveGame[3]));
         Assert.True(Get("KickerPanel/0/0/1/0/1/0/6").activeSelf);
         PlayerPrefs.SetInt(StaticVar.keySaveGame[21], 11);
-        Do("CustomizeController chooseFormation 10");
+        Do("tap KickerPanel/0/0/1/0/1/0");
         Assert.Equal(10, PlayerPrefs.GetInt(StaticVar.keySaveGame[4]));
         Assert.Equal(6, Mode.instance.kickerInfoTeam_1.Count);
         Assert.False(Get("KickerPanel/0/0/1/0/1/0/6").activeSelf);
@@ -46,7 +47,7 @@ public class CustomizeTests : GameTest
     [Fact]
     public void EachPlayerChoosesAFormationInTheTwoPlayerPanel()
     {
-        Do("CustomizeController chooseFormationPlayer1 2", "CustomizeController chooseFormationPlayer2 1");
+        Do("tap TwoPlayers", "tap MultiplayerPanel/0/1/0/0/0/2", "tap MultiplayerPanel/1/1/0/0/0/1");
         Assert.Equal(2, PlayerPrefs.GetInt(StaticVar.keySaveGame[3]));
         Assert.Equal(1, PlayerPrefs.GetInt(StaticVar.keySaveGame[4]));
         Assert.True(Get("TeamPanel/0/0/0/2").activeSelf);
@@ -60,7 +61,7 @@ public class CustomizeTests : GameTest
     public void TheChosenBallIsSavedAndShown()
     {
         SaveGame.instance.changeCoin(2000);
-        Do("Ball_2 buy Ball_2", "Ball_2 chooseBall");
+        Do("tap CustomizeTab", "wait 2", "tap Ball_2/2", "tap Ball_2/1");
         Assert.Equal("Ball_2", Key(26));
         Assert.Equal("Ball_2", Mode.instance.getBallChoose().id);
         Assert.Equal("Ball_2", Get("TeamPanel/0/0/3").GetComponent<Image>().sprite.name);
@@ -74,19 +75,18 @@ public class CustomizeTests : GameTest
         JSONNode blocks = JSON.Parse(Key(29));
         blocks[0]["Block"].AsInt = 3;
         PlayerPrefs.SetString(StaticVar.keySaveGame[29], blocks.ToString());
-        SaveGame.instance.changeCoin(1000);
-        Do("CustomizeController loadKicker");
-        Assert.True(Get("Kicker_1/4").activeSelf);
-        Do("Kicker_1 upgrade Kicker_1");
+        Do("tap CustomizeTab", "wait 2", "tap Kicker_1/4");
         Assert.True(Get("UpgradePanel").activeSelf);
         Assert.Equal("You want use 1,000 gold to upgrades kicker !!!", Text("UpgradePanel/0/0"));
-        Do("CustomizeController upgradeOk");
+        Do("tap UpgradePanel/1");
+        Assert.Equal("You are not enough 1,000 gold !!!", Text("NoticationText"));
+        SaveGame.instance.changeCoin(1000);
+        Do("tap UpgradePanel/1");
         Assert.Equal(0, Coins);
         Assert.Equal(2, JSON.Parse(Key(28))[0]["Level"].AsInt);
         Assert.Equal(1, JSON.Parse(Key(29))[0]["Block"].AsInt);
         Assert.Equal("Alex.  Lv2", Text("Kicker_1/0/0"));
         Assert.False(Get("UpgradePanel").activeSelf);
-        Do("Kicker_1 upgrade Kicker_1", "CustomizeController upgradeOk");
-        Assert.Equal("You are not enough 2,000 gold !!!", Text("NoticationText"));
+        Refused("tap Kicker_1/4");
     }
 }

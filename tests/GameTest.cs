@@ -23,6 +23,9 @@ public abstract class GameTest : IDisposable
         foreach (string line in lines) Assert.True(Host.Do(line), line);
     }
 
+    /// <summary>A command the start refuses, changing nothing.</summary>
+    protected static void Refused(string line) { Assert.False(Host.Do(line), line); }
+
     protected static GameObject Get(string path) { return Host.Find(path); }
     protected static string Text(string path) { return Get(path).GetComponent<Text>().text; }
     protected static bool Active(string path) { return Get(path).activeInHierarchy; }

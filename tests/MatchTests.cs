@@ -8,16 +8,19 @@ public class MatchTests : GameTest
     static SingleplayController Match { get { return SingleplayController.instance; } }
     static Vector2 Position(string path) { return Get(path).transform.position; }
 
+    /// <summary>The map's node of the level: row r of 15 is child 8 - 2r.</summary>
+    static string Node(int level) { return "tap SingleplayerPanel/0/0/" + (8 - level / 15 * 2) + "/0/1/" + level % 15; }
+
     static void LoadLevel(int level)
     {
         PlayerPrefs.SetInt(StaticVar.keySaveGame[7], level);
-        Do("UIController loadSingleplayer " + level, "wait 1");
+        Do("tap Play", Node(level), "wait 1");
     }
 
     static void StartLevel(int level)
     {
         LoadLevel(level);
-        Do("UIController readyPlay", "wait 1.2");
+        Do("tap Ready", "wait 1.2");
     }
 
     [Fact]
@@ -103,10 +106,10 @@ public class MatchTests : GameTest
     {
         LoadLevel(9);
         Match.time = 2;
-        Do("UIController readyPlay", "wait 1.2", "drag 0 -5 0 -8", "hit Ball Team_1/2", "hit Ball Team_1/3", "hit Ball Goal_2", "wait 7");
+        Do("tap Ready", "wait 1.2", "drag 0 -5 0 -8", "hit Ball Team_1/2", "hit Ball Team_1/3", "hit Ball Goal_2", "wait 7");
         Assert.True(Active("PlusTimePanel"));
         Assert.Equal("This is your record !", Text("PlusTimePanel/4/0"));
-        Do("SingleplayController moreTime true", "wait 0.5");
+        Do("tap PlusTimePanel/6", "wait 0.5");
         Assert.False(Active("PlusTimePanel"));
         Assert.InRange(Match.time, 59, 60);
         Match.time = 0.5f;
@@ -125,14 +128,14 @@ public class MatchTests : GameTest
     public void TwoPlayersPlayWithTheirNamesAndFormations()
     {
         PlayerPrefs.SetInt(StaticVar.keySaveGame[21], 11);
-        Do("MultiplayerPanel SetActive true", "MultiplayerPanel/0/0 text Alice", "MultiplayerPanel/1/0 text Bob",
-            "CustomizeController chooseFormationPlayer2 10", "UIController loadMultiplayer", "wait 1");
+        Do("tap TwoPlayers", "type MultiplayerPanel/0/0 Alice", "type MultiplayerPanel/1/0 Bob",
+            "tap MultiplayerPanel/1/1/0/0/1/0", "tap MultiplayerPanel/2", "wait 1");
         MultiController match = MultiController.instance;
         Assert.Equal("Alice", Text("TopPanel/2/0"));
         Assert.Equal("Bob", Text("TopPanel/3/0"));
         Assert.Equal(5, Get("Team_1").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
         Assert.Equal(6, Get("Team_2").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
-        Do("UIController readyPlay", "wait 1.2");
+        Do("tap Ready", "wait 1.2");
         Assert.Equal("Alice Turn", Text("ChangeTurnPanel/0"));
         Do("drag 0 -5 0 -8", "wait 4.5");
         Assert.Equal(StaticVar.IDShoot[1], match.IDTurn);
@@ -141,7 +144,7 @@ public class MatchTests : GameTest
         Assert.Equal(1, match.shootCount[1]);
         Assert.True(Joystick.instance.kickerTurn.kickerGameObject.transform.position.y < Joystick.instance.kickerTurn.kickerInfo.location.y);
         match.time = 0.1f;
-        Do("wait 7", "MultiController moreTime false", "wait 4");
+        Do("wait 7", "tap PlusTimePanel/7", "wait 4");
         Assert.True(Active("DeadPanel"));
         Assert.Equal(100 + 10, Coins);
     }
@@ -150,23 +153,27 @@ public class MatchTests : GameTest
     public void PauseStopsTheClockAndTheEndButtonsReplayGoOnOrLeave()
     {
         PlayerPrefs.SetInt(StaticVar.keySaveGame[7], 2);
-        Do("UIController loadSingleplayer 1", "wait 1", "UIController readyPlay", "wait 1");
-        Do("UIController pause 0");
+        Do("tap Play", Node(1), "wait 1", "tap Ready", "wait 1", "tap Pause", "wait 0.6");
         string clock = Text("Time");
         Do("wait 2");
         Assert.Equal(clock, Text("Time"));
         Assert.Equal("0:0", Text("PausePanel/0/0/4"));
-        Do("UIController pause 1", "wait 2");
+        Do("tap PausePanel/0/2", "wait 2");
         Assert.NotEqual(clock, Text("Time"));
+        Assert.False(Active("PausePanel"));
         SingleplayController first = Match;
-        Do("UIController reset", "wait 1");
+        Do("tap Pause", "wait 0.6", "tap PausePanel/0/3", "wait 1");
         Assert.NotSame(first, Match);
         Assert.Equal(1, Mode.instance.level);
         Assert.Equal(new Vector2(-4, 5), Position("Team_2/3"));
-        Do("UIController nextMap", "wait 1");
+        Do("tap Ready", "wait 1.2", "drag 0 -5 0 -8", "hit Ball Team_1/2", "hit Ball Team_1/3", "hit Ball Goal_2");
+        Match.time = 0.1f;
+        Do("wait 7", "tap PlusTimePanel/7", "wait 4");
+        Refused("tap DeadPanel/6");
+        Do("tap DeadPanel/7", "wait 1");
         Assert.Equal(2, Mode.instance.level);
         Assert.Equal(new Vector2(0, 5), Position("Team_2/3"));
-        Do("UIController loadMenu", "wait 1");
+        Do("tap Pause", "wait 0.6", "tap PausePanel/0/4", "wait 1");
         Assert.NotNull(MenuController.instance);
         Assert.Single(Engine.Objects(), o => o.name == "DontDestroyOnload");
         Assert.False(StaticVar.checkMode());
@@ -177,10 +184,10 @@ public class MatchTests : GameTest
     {
         LoadLevel(0);
         Get("Ball").transform.position = new Vector3(-2, -6, 0);
-        Do("UIController readyPlay", "wait 1.2");
+        Do("tap Ready", "wait 1.2");
         Assert.Equal(2, Joystick.instance.kickerTurn.kicker.locationNumber);
         Assert.Equal(new Vector2(-2, -7), Position("Circle"));
-        int[] cycled = Enumerable.Range(0, 4).Select(i => { Do("Joystick changeKicker"); return Joystick.instance.kickerTurn.kicker.locationNumber; }).ToArray();
+        int[] cycled = Enumerable.Range(0, 4).Select(i => { Do("tap ChangeKicker"); return Joystick.instance.kickerTurn.kicker.locationNumber; }).ToArray();
         Assert.Equal(new[] { 2, 3, 4, 5 }, cycled.OrderBy(n => n));
         Assert.Equal(2, cycled[3]);
         Do("drag 2 -3 2 -6", "wait 0.2");

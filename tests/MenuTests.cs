@@ -28,14 +28,14 @@ public class MenuTests : GameTest
     [Fact]
     public void PanelsSwitchAfterTheHomePanelSlidesOutAndTapsDuringASlideAreDropped()
     {
-        Do("MenuController changePanel 1", "MenuController changePanel -1", "wait 0.6");
+        Do("tap ShopTab", "tap CustomizeTab", "wait 0.6");
         Assert.True(Active("ShopPanel"));
         Assert.False(Active("HomePanel"));
         Assert.True(Active("BottomShop"));
-        Do("MenuController changePanel -1", "wait 0.6");
+        Do("tap CustomizeTab", "wait 0.6");
         Assert.True(Active("CustomizePanel"));
         Assert.False(Active("ShopPanel"));
-        Do("MenuController changePanel 0", "wait 0.6");
+        Do("tap HomeTab", "wait 0.6");
         Assert.True(Active("HomePanel"));
         Assert.False(Active("CustomizePanel"));
     }
@@ -44,14 +44,15 @@ public class MenuTests : GameTest
     public void TheLevelMapShowsProgressAndStartsOnlyUnlockedLevels()
     {
         PlayerPrefs.SetInt(StaticVar.keySaveGame[7], 3);
-        Do("MenuController loadLevel", "SingleplayerPanel SetActive true");
+        MenuController.instance.loadLevel();
+        Do("tap Play");
         Assert.True(Get("SingleplayerPanel/0/0/8/0/1/2/0/0").activeSelf);
         Assert.True(Get("SingleplayerPanel/0/0/8/0/1/3/1").activeSelf);
         Do("key Escape");
-        Assert.False(Active("SingleplayerPanel"));
-        Do("UIController loadSingleplayer 4", "wait 1");
+        Refused("tap SingleplayerPanel/0/0/8/0/1/3");
+        Do("tap Play", "tap SingleplayerPanel/0/0/8/0/1/4", "wait 1");
         Assert.Equal(StaticVar.mode[0], Mode.instance.mode);
-        Do("UIController loadSingleplayer 3", "wait 1");
+        Do("tap SingleplayerPanel/0/0/8/0/1/3", "wait 1");
         Assert.NotNull(SingleplayController.instance);
         Assert.Equal("Coach Ana", Mode.instance.trainer.NameTrainer);
         Assert.Equal(5, Get("Team_2").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
@@ -64,10 +65,10 @@ public class MenuTests : GameTest
     {
         Do("wait 4");
         Assert.Equal("open", Text("GiftDailyPanel/1/0"));
-        Do("MenuController earnDailyGift");
+        Do("tap GiftDailyPanel");
         Assert.Equal("+ 5000", Text("NoticationPanel/0/1/2"));
         Assert.StartsWith(RealTime.instance.date + "_2_", Key(16));
-        Do("MenuController earnDailyGift");
+        Do("tap GiftDailyPanel");
         Assert.StartsWith(RealTime.instance.date + "_2_", Key(16));
         PlayerPrefs.SetString(StaticVar.keySaveGame[16], "01:01:2018_7_0");
         Do("wait 1.1");
@@ -77,18 +78,20 @@ public class MenuTests : GameTest
     [Fact]
     public void AGiftBoxUnlocksOverItsTimeThenOpensAndEmptiesItsSlot()
     {
-        Do("MenuController earnGift 17", "wait 1.1");
+        Do("tap GiftBox1/1", "wait 1.1");
         Assert.NotEqual("0", Key(17).Split('_')[2]);
         Assert.Matches("^0[45]:", Text("GiftBox1/1/2"));
-        Do("MenuController earnGift 17");
+        Do("tap GiftBox1/1");
         Assert.False(Active("BallGift"));
         PlayerPrefs.SetString(StaticVar.keySaveGame[17], "2H_300_" + (RealTime.instance.seconds - 300));
-        Do("MenuController earnGift 17");
+        Do("tap GiftBox1/1");
         Assert.True(Active("BallGift"));
         Assert.True(Get("BallGift/0/0").activeSelf);
         Assert.Equal("Null_0_0", Key(17));
-        Do("MenuController earnBallGift 0");
+        Do("tap BallGift/0/0", "wait 1");
         Assert.True(Active("NoticationPanel/0"));
+        Refused("tap BallGift/0/0");
+        Refused("tap GiftBox1/1");
     }
 
     [Fact]
@@ -97,7 +100,7 @@ public class MenuTests : GameTest
         string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
         Host.Start(file);
         Engine.Run(1);
-        Do("UIController setSound SettingPanel/0", "UIController setVibration SettingPanel/2");
+        Do("tap Setting", "tap SettingPanel/0", "tap SettingPanel/2");
         Assert.False(SoundController.instance.sounds[0].isPlaying);
         Assert.True(Get("SettingPanel/0/1").activeSelf);
         Assert.True(Get("SettingPanel/1/0").activeSelf);
@@ -107,7 +110,7 @@ public class MenuTests : GameTest
         Assert.True(Get("SettingPanel/0/1").activeSelf);
         Assert.True(Get("SettingPanel/2/1").activeSelf);
         Assert.False(SoundController.instance.sounds[0].isPlaying);
-        Do("UIController setSound SettingPanel/0");
+        Do("tap Setting", "tap SettingPanel/0");
         Assert.True(SoundController.instance.sounds[0].isPlaying);
         Assert.Equal(0, PlayerPrefs.GetInt(StaticVar.keySaveGame[23]));
     }
@@ -118,7 +121,7 @@ public class MenuTests : GameTest
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
         Console.SetOut(output);
-        Do("UIController rank", "UIController share");
+        Do("tap Rank", "tap Share");
         Console.SetOut(console);
         Assert.Contains("Leaderboard: shown", output.ToString());
         Assert.Contains("Share: game shared", output.ToString());
@@ -127,12 +130,12 @@ public class MenuTests : GameTest
     [Fact]
     public void TutorialStepsAreMarkedAndTheNextHintShown()
     {
-        Do("Turtorial setTutorial 0");
+        Do("tap Turtorial/0");
         Assert.StartsWith("1,0,", Key(30));
         Assert.False(Get("Turtorial/0").activeSelf);
         Assert.True(Get("Turtorial/1").activeSelf);
-        PlayerPrefs.SetString(StaticVar.keySaveGame[30], string.Join(",", Enumerable.Repeat("1", 16)) + ",0");
-        Do("Turtorial setTutorial 16");
+        Refused("tap Turtorial/2");
+        for (int i = 1; i < 17; i++) Do("tap Turtorial/" + i);
         Assert.DoesNotContain(Enumerable.Range(0, 17), i => Get("Turtorial/" + i).activeSelf);
         Assert.True(SaveGame.instance.checkTutorial());
     }

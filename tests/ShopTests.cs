@@ -10,14 +10,15 @@ public class ShopTests : GameTest
     public void CoinPurchasesChargeTheCostAndAreRefusedWithoutEnoughGold()
     {
         SaveGame.instance.changeCoin(20000);
-        Do("Kicker_9 buy Kicker_9");
+        Do("tap CustomizeTab", "wait 2", "tap Kicker_9/2");
         Assert.Equal(5000, Coins);
         Assert.Contains("Kicker_9", Mode.instance.kickerOwned);
         Assert.Equal("Ivan", Text("NoticationPanel/0/2/1"));
-        Do("Kicker_10 buy Kicker_10");
+        Refused("tap Kicker_9/2");
+        Do("tap Kicker_10/2");
         Assert.Equal("You are not enough 20,000 gold !!!", Text("NoticationText"));
         Assert.Equal(5000, Coins);
-        Do("Ball_2 buy Ball_2");
+        Do("tap Ball_2/2");
         Assert.Equal(3000, Coins);
         Assert.Contains("Ball_2", Mode.instance.ballOwned);
     }
@@ -25,15 +26,15 @@ public class ShopTests : GameTest
     [Fact]
     public void StorePurchasesGrantOnlyWhenTheStoreReportsThemPaid()
     {
-        Do("Kicker_11 buy Kicker_11");
+        Do("tap CustomizeTab", "wait 2", "tap Kicker_11/3");
         Assert.Equal("soccer_buy_kicker_199", BridgeController.instance.requestedProduct);
         Assert.DoesNotContain("Kicker_11", Mode.instance.kickerOwned);
         BridgeController.instance.requestedSuccess.Invoke("paid");
         Assert.Contains("Kicker_11", Mode.instance.kickerOwned);
-        Do("Ball_4 buy Ball_4");
+        Do("tap Ball_4/3");
         Assert.Equal("soccer_buy_ball_199", BridgeController.instance.requestedProduct);
         Assert.DoesNotContain("Ball_4", Mode.instance.ballOwned);
-        Do("ShopController buyCoin 150000");
+        Do("tap ShopTab", "wait 0.6", "tap Coin_150000");
         Assert.Equal("soccer_buy_coin_999", BridgeController.instance.requestedProduct);
         BridgeController.instance.requestedSuccess.Invoke("paid");
         Assert.Equal("+ 150000", Text("NoticationPanel/0/1/2"));
@@ -47,11 +48,11 @@ public class ShopTests : GameTest
         KickerInfo k = Mode.instance.kickerData.Find(d => d.iD == id);
         Assert.Equal((k.maxSpeed - k.minSpeed) + " - " + k.maxSpeed, Text("DailyDeal/1/0/6/0/2/0/0"));
         int price = (int)(int.Parse(k.cost) * 0.8f);
-        Do("ShopController buyDailyDeal DailyDeal/1/0/3/0");
+        Do("tap ShopTab", "wait 0.6", "tap DailyDeal/1/0/4");
         Assert.Equal("You are not enough " + StaticVar.convertGoldIntToString(price) + " gold !!!", Text("NoticationText"));
         bool owned = Mode.instance.kickerOwned.Contains(id);
         SaveGame.instance.changeCoin(price);
-        Do("ShopController buyDailyDeal DailyDeal/1/0/3/0");
+        Do("tap DailyDeal/1/0/4");
         Assert.Equal(0, Coins);
         Assert.Contains(id, Mode.instance.kickerOwned);
         JSONNode blocks = JSON.Parse(Key(29));
@@ -62,30 +63,34 @@ public class ShopTests : GameTest
     [Fact]
     public void FreeCoinsComeFromAWatchedAdAndAreCollectedIntoTheBalance()
     {
-        Do("ShopController coinFree 500");
+        Do("tap ShopTab", "wait 0.6", "tap FreeCoin");
         Assert.Equal("+ 500", Text("NoticationPanel/0/1/2"));
         Assert.Equal(0, Coins);
-        Do("UIController setCountGold NoticationPanel/0/1/2", "wait 1");
+        Do("tap NoticationPanel/0/1", "wait 1");
         Assert.Equal(500, Coins);
         Assert.Equal("500", Text("Coin"));
+        Refused("tap NoticationPanel/0/1");
     }
 
     [Fact]
     public void TheFirstLuckyChestsAreFreeWithFixedRewards()
     {
-        Do("ShopController luckyChest 1");
+        Do("tap ShopTab", "wait 0.6", "tap LuckyChest/1");
         Assert.True(Active("LuckyChestBall"));
         Assert.True(Get("LuckyChestBall/0/1").activeSelf);
-        Do("MenuController earnLuckyChest 1");
+        Do("tap LuckyChestBall/0/1");
         Assert.Equal(8, Mode.instance.kickerOwned.Count);
         Assert.Equal(3, Mode.instance.kickerData.Find(k => k.iD == Mode.instance.kickerOwned[7]).star);
-        Do("LuckyChestBall SetActive false", "ShopController luckyChest 1");
+        Do("tap LuckyChest/1");
         Assert.False(Active("LuckyChestBall"));
         Assert.Equal("soccer_lucky_chest_0", BridgeController.instance.requestedProduct);
-        Do("ShopController luckyChest 2", "MenuController earnLuckyChest 2", "wait 8");
+        Do("tap LuckyChest/2", "tap LuckyChestBall/0/2", "wait 8");
         Assert.True(Active("NoticationPanel/3/0"));
         Assert.Equal("4H", Key(18).Split('_')[0]);
         Assert.Equal("8H", Key(19).Split('_')[0]);
+        Do("tap LuckyChest/2");
+        Assert.Equal("soccer_lucky_chest_2", BridgeController.instance.requestedProduct);
+        Refused("tap LuckyChestBall/0/2");
     }
 
     [Fact]
@@ -93,9 +98,10 @@ public class ShopTests : GameTest
     {
         PlayerPrefs.SetInt("Lucky0", 0);
         int gold5000 = 0, threeStars = 0;
+        Do("tap ShopTab", "wait 0.6");
         for (int i = 0; i < 100; i++)
         {
-            Do("MenuController earnLuckyChest 0");
+            Do("tap LuckyChest/0", "tap LuckyChestBall/0/0");
             if (Active("NoticationPanel/0/1") && Text("NoticationPanel/0/1/2") == "+ 5000") gold5000++;
             if (Active("NoticationPanel/0/2") && Get("NoticationPanel/0/2/2/2").activeSelf) threeStars++;
         }

@@ -218,8 +218,7 @@ namespace UnityEngine
             if (m == null) return;
             try
             {
-                object result = m.Invoke(target, args);
-                if (result is IEnumerator routine && target is MonoBehaviour owner) StartCoroutine(owner, routine);
+                m.Invoke(target, args);
             }
             catch (TargetInvocationException e) { LogException(e.InnerException); }
         }
@@ -253,8 +252,6 @@ namespace UnityEngine
             if (c.wait is WaitForEndOfFrame) return endOfFrame;
             if (endOfFrame || c.frame >= frameCount) return false;
             if (c.wait is WaitForSeconds) return Time.time >= c.resumeAt;
-            if (c.wait is Coroutine other) return other.done;
-            if (c.wait is AsyncOperation op) return op.isDone;
             return true;
         }
 
@@ -265,7 +262,6 @@ namespace UnityEngine
             catch (Exception e) { LogException(e); more = false; }
             if (!more)
             {
-                c.done = true;
                 coroutines.Remove(c);
                 return;
             }

@@ -175,7 +175,6 @@ namespace UnityEngine
         internal object wait;
         internal float resumeAt;
         internal int frame;
-        internal bool done;
     }
 
     public class AsyncOperation : YieldInstruction

@@ -35,7 +35,6 @@ namespace UnityEngine
         {
             return (T)(Object)Engine.Instantiate((GameObject)(Object)original, parent);
         }
-        public override string ToString() { return name; }
     }
 
     public sealed class GameObject : Object
@@ -166,7 +165,7 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
         public Vector3 localEulerAngles;
 
-        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+        public Transform parent { get { return parentTransform; } }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
         public void SetParent(Transform p)
