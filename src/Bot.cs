@@ -25,10 +25,16 @@ public class Bot : MonoBehaviour {
 	}
 	IEnumerator shootDelay(int lead){
 		yield return new WaitForSeconds(delay);
-		Vector2 kicker = Joystick.instance.kickerTurn.kickerGameObject.transform.position;
+		// The turn may have ended while the bot waited (its countdown ran out at full time).
+		if (!SingleplayController.instance.waitTurn) {
+			yield break;
+		}
+		GameObject kicker = Joystick.instance.kickerTurn.kickerGameObject;
 		Vector2 ball = Ball.instance.body.position;
-		// The kicker runs at the point behind the ball, on the line from the goal through the ball.
-		Vector2 direction = ball - ((Vector2)goal.position - ball).normalized * StaticVar.radius - kicker;
+		// The kicker runs at the point behind the ball, on the line from the goal through the ball,
+		// where the two touch: the ball's radius plus the kicker's apart.
+		float touch = StaticVar.radius + kicker.GetComponent<CircleCollider2D>().radius;
+		Vector2 direction = ball - ((Vector2)goal.position - ball).normalized * touch - (Vector2)kicker.transform.position;
 		float angle = Random.Range(-1f, 1f) * Mathf.Max(0, lead + 1) * aim * Mathf.Deg2Rad;
 		direction = new Vector2(direction.x * Mathf.Cos(angle) - direction.y * Mathf.Sin(angle), direction.x * Mathf.Sin(angle) + direction.y * Mathf.Cos(angle));
 		Ball.instance.shoot(direction.normalized * Joystick.instance.force);

@@ -5,10 +5,10 @@ using UnityEngine;
 /// what it met.
 /// </summary>
 public class Circle {
-	public Vector2 Origin { get; set; }
-	public float Radius { get; set; }
-	public Vector2 Direction { get; set; }
-	public string Tag { get; set; }
+	public Vector2 Origin;
+	public float Radius;
+	public Vector2 Direction;
+	public string Tag;
 
 	public Circle(Vector2 origin, float radius, Vector2 direction, string tag){
 		Origin = origin;

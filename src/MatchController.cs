@@ -116,7 +116,7 @@ public abstract class MatchController : MonoBehaviour {
 		return kickOff(UIController.instance.deadBallPanel, shooterId == StaticVar.IDShoot[0] ? IDOpponent : StaticVar.IDShoot[0]);
 	}
 	/// <summary>
-	/// isGoal holds until the ball is reset, so Ball's rest check does not pass the turn as well.
+	/// isGoal holds until the kick-off turn, so Ball's rest check does not pass the turn as well.
 	/// </summary>
 	IEnumerator kickOff(GameObject panel, string id){
 		isGoal = true;
@@ -127,6 +127,10 @@ public abstract class MatchController : MonoBehaviour {
 		}
 		panel.SetActive(false);
 		Ball.instance.resetBall();
+		// The reset ball is fresh (start 1: a goal needs two kicker touches) only 2 s later.
+		while (Ball.instance.start == 0) {
+			yield return null;
+		}
 		isGoal = false;
 		IDTurn = id;
 		StartCoroutine(turn());

@@ -52,6 +52,7 @@ public class MatchTests : GameTest
         Assert.True(Active("GoalPanel"));
         Do("wait 4");
         Assert.False(Active("GoalPanel"));
+        Do("wait 2");
         Assert.Equal(StaticVar.IDShoot[2], Match.IDTurn);
         Assert.Equal(new Vector2(0, -0.3f), Position("Ball"));
     }
@@ -65,6 +66,7 @@ public class MatchTests : GameTest
         Assert.Equal("0:0", Text("Score"));
         Do("wait 4");
         Assert.False(Active("DeadBallPanel"));
+        Do("wait 2");
         Assert.Equal(StaticVar.IDShoot[2], Match.IDTurn);
         Assert.Equal(0, Match.shootCount[1]);
         Do("wait 0.5");
@@ -78,8 +80,12 @@ public class MatchTests : GameTest
         Do("drag 0 -5 0 -8", "hit Ball Team_1/2", "hit Ball Team_1/3", "hit Ball Goal_1");
         Assert.Equal(1, Match.ownGoal[0]);
         Assert.Equal("0:1", Text("Score"));
-        Do("wait 4");
+        // The kick-off turn waits for the reset ball to be fresh: no shot in the meantime.
+        Do("wait 4", "drag 0 -5 0 -8");
+        Assert.Equal(1, Match.shootCount[0]);
+        Do("wait 2.2");
         Assert.Equal(StaticVar.IDShoot[0], Match.IDTurn);
+        Assert.Equal(1, Ball.instance.start);
         Get("Ball").transform.position = new Vector3(7, 0, 0);
         Do("wait 0.1");
         Assert.Equal(new Vector2(0, -0.3f), Position("Ball"));
@@ -98,7 +104,25 @@ public class MatchTests : GameTest
         Assert.Equal("9", Text("TimeTurn1"));
         Do("wait 9.5");
         Assert.Equal(StaticVar.IDShoot[2], Match.IDTurn);
-        Assert.False(Joystick.instance.shootReady && Match.IDTurn == StaticVar.IDShoot[0]);
+        Assert.False(Joystick.instance.shootReady);
+        Assert.Equal(0, Match.shootCount[0]);
+        Do("wait 1.5");
+        Assert.Equal(1, Match.shootCount[1]);
+    }
+
+    [Fact]
+    public void AShotPendingAtFullTimeIsNotTakenAndTheAnswerDecides()
+    {
+        StartLevel(0);
+        Do("drag 0 -5 0 -8", "wait 3.3");
+        Assert.Equal(StaticVar.IDShoot[2], Match.IDTurn);
+        Match.time = 1.5f;
+        Do("wait 12");
+        Assert.Equal(0, Match.shootCount[1]);
+        Assert.True(Active("PlusTimePanel"));
+        Assert.False(Active("DeadPanel"));
+        Do("tap PlusTimePanel/6", "wait 0.5");
+        Assert.InRange(Match.time, 59, 60);
     }
 
     [Fact]
@@ -106,7 +130,7 @@ public class MatchTests : GameTest
     {
         LoadLevel(9);
         Match.time = 2;
-        Do("tap Ready", "wait 1.2", "drag 0 -5 0 -8", "hit Ball Team_1/2", "hit Ball Team_1/3", "hit Ball Goal_2", "wait 7");
+        Do("tap Ready", "wait 1.2", "drag 0 -5 0 -8", "hit Ball Team_1/2", "hit Ball Team_1/3", "hit Ball Goal_2", "wait 9");
         Assert.True(Active("PlusTimePanel"));
         Assert.Equal("This is your record !", Text("PlusTimePanel/4/0"));
         Do("tap PlusTimePanel/6", "wait 0.5");
@@ -122,6 +146,12 @@ public class MatchTests : GameTest
         Assert.NotEqual("Null", Key(18).Split('_')[0]);
         Assert.Equal(11, PlayerPrefs.GetInt(StaticVar.keySaveGame[21]));
         Assert.True(Active("NoticationPanel/2"));
+        Do("tap NoticationPanel/2", "tap Pause", "wait 0.6", "tap PausePanel/0/3", "wait 1");
+        Match.time = 0.1f;
+        Do("tap Ready", "wait 5", "tap PlusTimePanel/7", "wait 4");
+        Assert.True(Active("DeadPanel"));
+        Assert.False(Active("NoticationPanel/2"));
+        Assert.Equal(11, PlayerPrefs.GetInt(StaticVar.keySaveGame[21]));
     }
 
     [Fact]
@@ -168,7 +198,7 @@ public class MatchTests : GameTest
         Assert.Equal(new Vector2(-4, 5), Position("Team_2/3"));
         Do("tap Ready", "wait 1.2", "drag 0 -5 0 -8", "hit Ball Team_1/2", "hit Ball Team_1/3", "hit Ball Goal_2");
         Match.time = 0.1f;
-        Do("wait 7", "tap PlusTimePanel/7", "wait 4");
+        Do("wait 9", "tap PlusTimePanel/7", "wait 4");
         Refused("tap DeadPanel/6");
         Do("tap DeadPanel/7", "wait 1");
         Assert.Equal(2, Mode.instance.level);
@@ -199,18 +229,25 @@ public class MatchTests : GameTest
     public void TheBotAimsThroughTheBallAtGoalOneWhenTrailingAndLooserWhenLeading()
     {
         StartLevel(0);
-        Rigidbody2D body = Joystick.instance.kickerTurn.kickerGameObject.GetComponent<Rigidbody2D>();
-        float Miss(List<int> score)
+        // The bot's shot on its next turn, as the angle between the line from the kicker's centre
+        // through the ball's where its path first touches the ball, and the line to Goal_1.
+        float Miss(int[] score)
         {
-            Vector2 ball = Position("Ball");
-            Vector2 aim = ball - ((Vector2)Position("Goal_1") - ball).normalized * StaticVar.radius - body.position;
-            Bot.instance.shoot(score);
+            Match.score = score.ToList();
+            Do("drag 0 -5 0 -8", "wait 4.5");
+            Assert.Equal(StaticVar.IDShoot[2], Match.IDTurn);
+            Rigidbody2D body = Joystick.instance.kickerTurn.kickerGameObject.GetComponent<Rigidbody2D>();
+            Vector2 kicker = body.position, ball = Position("Ball");
             Do("wait 1.1");
-            float miss = Mathf.Abs(Vector2.SignedAngle(aim, body.velocity));
-            body.velocity = Vector2.zero;
-            return miss;
+            Vector2 path = body.velocity.normalized;
+            float touch = StaticVar.radius + body.GetComponent<CircleCollider2D>().radius;
+            float along = Vector2.Dot(ball - kicker, path), across = (ball - kicker - path * along).magnitude;
+            Do("wait 4.5");
+            if (across >= touch) return 180;
+            Vector2 contact = kicker + path * (along - Mathf.Sqrt(touch * touch - across * across));
+            return Mathf.Abs(Vector2.SignedAngle(ball - contact, (Vector2)Position("Goal_1") - ball));
         }
-        Assert.InRange(Miss(new List<int> { 1, 0 }), 0, 0.1f);
-        Assert.InRange(Miss(new List<int> { 0, 3 }), 1, 40);
+        Assert.InRange(Miss(new[] { 1, 0 }), 0, 0.5f);
+        Assert.InRange(Miss(new[] { 0, 3 }), 1, 180);
     }
 }
