@@ -241,6 +241,8 @@ public class CustomizeController : MonoBehaviour
             }
             else
             {
+                // A ball not owned cannot be chosen, as a kicker not owned.
+                tran.GetChild(1).gameObject.SetActive(false);
                 if (ballData[i].type == 0)
                 {
                     tran.GetChild(2).gameObject.SetActive(true);
@@ -457,8 +459,7 @@ public class CustomizeController : MonoBehaviour
             // use the same key.
             SaveGame.instance.setKey(j, StaticVar.keySaveGame[3]);
             Mode.instance.loadFormationKicker();
-            setFormationButton(j);
-            setFormationKicker(j);
+            loadCustomize();
             setFormationButton(0, j);
             UIController.instance.onMusic(12);
         }
@@ -527,14 +528,13 @@ public class CustomizeController : MonoBehaviour
             {
                 // max % 10 % 4 gives how many variants of the group have their lock overlay
                 // hidden. For example max 12 gives 2, so variants 0 and 1 of group 1 show
-                // unlocked. Group 0 never shows the overlay.
-                for (int j1 = 0; j1 < max % 10 % 4; j1++)
+                // unlocked; above 20 all three do. Group 0 never shows the overlay.
+                for (int j1 = 0; j1 < (max > 20 ? 3 : max % 10 % 4); j1++)
                 {
                     formation.GetChild(1).GetChild(j1).GetChild(formation.GetChild(1).GetChild(j1).childCount - 2).gameObject.SetActive(false);
                 }
             }
-            // A max above 20 reuses the same count for group 2. Group 1 was already fully handled
-            // by the loop above only up to that count.
+            // A max above 20 uses the same count for group 2.
             if (max > 20)
             {
                 for (int j1 = 0; j1 < max % 10 % 4; j1++)
@@ -584,7 +584,7 @@ public class CustomizeController : MonoBehaviour
             }
             if (max > 10)
             {
-                for (int j1 = 0; j1 < max % 10 % 4; j1++)
+                for (int j1 = 0; j1 < (max > 20 ? 3 : max % 10 % 4); j1++)
                 {
                     formation.GetChild(1).GetChild(j1).GetChild(formation.GetChild(1).GetChild(j1).childCount - 2).gameObject.SetActive(false);
                 }
@@ -692,7 +692,7 @@ public class CustomizeController : MonoBehaviour
         }
         if (max > 10)
         {
-            for (int j1 = 0; j1 < max % 10 % 4; j1++)
+            for (int j1 = 0; j1 < (max > 20 ? 3 : max % 10 % 4); j1++)
             {
                 formation.GetChild(1).GetChild(j1).GetChild(formation.GetChild(1).GetChild(j1).childCount - 2).gameObject.SetActive(false);
             }

@@ -698,20 +698,42 @@ public class MenuController : MonoBehaviour
 				PlayerPrefs.SetInt("Lucky2", 0);
 				PlayerPrefs.Save();
 				list.Add(10000);
-				UIController.instance.addGift("4H_" + StaticVar.timeArray[1] + "_0", UIController.instance.checkAddGift());
-				list.Add("Gift_4H");
+				// A box that finds no free slot gives gold in its place, as the random chests do.
+				if (UIController.instance.checkAddGift() != -1)
+				{
+					UIController.instance.addGift("4H_" + StaticVar.timeArray[1] + "_0", UIController.instance.checkAddGift());
+					list.Add("Gift_4H");
+				}
+				else
+				{
+					list.Add(10000);
+				}
 				this.addKicker(Mode.instance.kickerData[0]);
 				this.addKicker(Mode.instance.kickerData[0]);
 				this.addKicker(Mode.instance.kickerData[0]);
 				list.Add(Mode.instance.kickerData[0]);
 				Debug.Log("aaaaaaaa   " + StaticVar.timeArray[2]);
-				UIController.instance.addGift("8H_" + StaticVar.timeArray[2] + "_0", UIController.instance.checkAddGift());
-				list.Add("Gift_8H");
+				if (UIController.instance.checkAddGift() != -1)
+				{
+					UIController.instance.addGift("8H_" + StaticVar.timeArray[2] + "_0", UIController.instance.checkAddGift());
+					list.Add("Gift_8H");
+				}
+				else
+				{
+					list.Add(30000);
+				}
 				list.Add(15000);
 				list.Add(Mode.instance.kickerData[0]);
 				list.Add(30000);
-				UIController.instance.addGift("2H_" + StaticVar.timeArray[0] + "_0", UIController.instance.checkAddGift());
-				list.Add("Gift_2H");
+				if (UIController.instance.checkAddGift() != -1)
+				{
+					UIController.instance.addGift("2H_" + StaticVar.timeArray[0] + "_0", UIController.instance.checkAddGift());
+					list.Add("Gift_2H");
+				}
+				else
+				{
+					list.Add(5000);
+				}
 				list.Add(Mode.instance.kickerData[0]);
 				list.Add(this.randomKickerAnyStar(4, 0));
 				UIController.instance.setNotication(list);

@@ -662,14 +662,15 @@ public class UIController : MonoBehaviour {
             } else {
                 deadPanel.transform.GetChild(3).GetChild(0).GetChild(0).gameObject.SetActive(false);
             }
-            // The displayed total is scaled by Mode.gold as a percentage. With k = 220 and gold =
-            // 10 the label reads "+ 242".
-            deadPanel.transform.GetChild(4).GetChild(0).GetComponent<Text>().text = "+ " + k * (1f + Mode.instance.gold / 100f);
+            // The total is scaled by Mode.gold as a percentage, in whole coins, and paid as shown.
+            // With k = 220 and gold = 10 the label reads "+ 242".
+            k = k * (100 + Mode.instance.gold) / 100;
+            deadPanel.transform.GetChild(4).GetChild(0).GetComponent<Text>().text = "+ " + k;
             UnityEvent addGold = new UnityEvent();
             addGold.AddListener(() => {
                 if (k > 0) {
                     SaveGame.instance.changeCoin(k);
-                    noticationPanel.GetChild(1).GetChild(1).GetChild(2).GetComponent<Text>().text = "+ " + k * (1f + Mode.instance.gold / 100f);
+                    noticationPanel.GetChild(1).GetChild(1).GetChild(2).GetComponent<Text>().text = "+ " + k;
                     noticationPanel.GetChild(1).gameObject.SetActive(true);
                 }
             });
@@ -700,12 +701,13 @@ public class UIController : MonoBehaviour {
             } else {
                 deadPanel.transform.GetChild(3).GetChild(0).GetChild(0).gameObject.SetActive(false);
             }
-            deadPanel.transform.GetChild(4).GetChild(0).GetComponent<Text>().text = "+ " + k * (1f + Mode.instance.gold / 100f);
+            k = k * (100 + Mode.instance.gold) / 100;
+            deadPanel.transform.GetChild(4).GetChild(0).GetComponent<Text>().text = "+ " + k;
             UnityEvent addGold = new UnityEvent();
             addGold.AddListener(() => {
                 if (k > 0) {
                     SaveGame.instance.changeCoin(k);
-                    noticationPanel.GetChild(1).GetChild(1).GetChild(2).GetComponent<Text>().text = "+ " + k * (1f + Mode.instance.gold / 100f);
+                    noticationPanel.GetChild(1).GetChild(1).GetChild(2).GetComponent<Text>().text = "+ " + k;
                     noticationPanel.GetChild(1).gameObject.SetActive(true);
                 }
             });

@@ -42,12 +42,26 @@ public class CustomizeTests : GameTest
         Assert.Equal(6, Mode.instance.kickerInfoTeam_1.Count);
         Assert.False(Get("KickerPanel/0/0/1/0/1/0/6").activeSelf);
         Assert.True(Get("KickerPanel/0/0/1/0/1/0/7").activeSelf);
+        Assert.True(Get("KickerPanel/0/0/1/0/1/1/6").activeSelf);
+        PlayerPrefs.SetInt(StaticVar.keySaveGame[21], 21);
+        Do("tap KickerPanel/0/0/1/0/1/2");
+        Assert.Equal("Team 6", Text("TeamPanel/0/2/2"));
+        Assert.False(Get("KickerPanel/0/0/1/0/1/1/6").activeSelf);
+        Assert.False(Get("KickerPanel/0/0/1/0/1/2/6").activeSelf);
+        Assert.False(Get("KickerPanel/0/0/1/0/2/0/7").activeSelf);
+        Assert.True(Get("KickerPanel/0/0/1/0/2/1/7").activeSelf);
     }
 
     [Fact]
     public void EachPlayerChoosesAFormationInTheTwoPlayerPanel()
     {
-        Do("tap TwoPlayers", "tap MultiplayerPanel/0/1/0/0/0/2", "tap MultiplayerPanel/1/1/0/0/0/1");
+        PlayerPrefs.SetInt(StaticVar.keySaveGame[21], 21);
+        Do("tap TwoPlayers");
+        Assert.False(Get("MultiplayerPanel/0/1/0/0/1/2/6").activeSelf);
+        Assert.False(Get("MultiplayerPanel/1/1/0/0/1/2/6").activeSelf);
+        Do("tap MultiplayerPanel/0/1/0/0/0/2", "tap MultiplayerPanel/1/1/0/0/0/1");
+        Assert.Equal("Team 3", Text("TeamPanel/0/2/2"));
+        Assert.Equal("Kicker_1", Get("TeamPanel/0/0/0/2/0/0").GetComponent<Image>().sprite.name);
         Assert.Equal(2, PlayerPrefs.GetInt(StaticVar.keySaveGame[3]));
         Assert.Equal(1, PlayerPrefs.GetInt(StaticVar.keySaveGame[4]));
         Assert.True(Get("TeamPanel/0/0/0/2").activeSelf);
@@ -61,7 +75,9 @@ public class CustomizeTests : GameTest
     public void TheChosenBallIsSavedAndShown()
     {
         SaveGame.instance.changeCoin(2000);
-        Do("tap CustomizeTab", "wait 2", "tap Ball_2/2", "tap Ball_2/1");
+        Do("tap CustomizeTab", "wait 2");
+        Refused("tap Ball_2/1");
+        Do("tap Ball_2/2", "tap Ball_2/1");
         Assert.Equal("Ball_2", Key(26));
         Assert.Equal("Ball_2", Mode.instance.getBallChoose().id);
         Assert.Equal("Ball_2", Get("TeamPanel/0/0/3").GetComponent<Image>().sprite.name);

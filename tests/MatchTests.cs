@@ -142,7 +142,10 @@ public class MatchTests : GameTest
         Assert.True(Active("DeadPanel"));
         Assert.Equal(10, PlayerPrefs.GetInt(StaticVar.keySaveGame[7]));
         Assert.Equal(1, PlayerPrefs.GetInt(StaticVar.keySaveGame[22]));
-        Assert.Equal(150 + 20 + 20 + 20, Coins);
+        Assert.True(Mode.instance.gold > 0);
+        Assert.Equal((150 + 20 + 20 + 20) * (100 + Mode.instance.gold) / 100, Coins);
+        Assert.Equal("+ " + Coins, Text("DeadPanel/4/0"));
+        Assert.Equal("+ " + Coins, Text("NoticationPanel/1/1/2"));
         Assert.NotEqual("Null", Key(18).Split('_')[0]);
         Assert.Equal(11, PlayerPrefs.GetInt(StaticVar.keySaveGame[21]));
         Assert.True(Active("NoticationPanel/2"));
@@ -176,7 +179,7 @@ public class MatchTests : GameTest
         match.time = 0.1f;
         Do("wait 7", "tap PlusTimePanel/7", "wait 4");
         Assert.True(Active("DeadPanel"));
-        Assert.Equal(100 + 10, Coins);
+        Assert.Equal((100 + 10) * (100 + Mode.instance.gold) / 100, Coins);
     }
 
     [Fact]

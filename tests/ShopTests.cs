@@ -84,10 +84,14 @@ public class ShopTests : GameTest
         Do("tap LuckyChest/1");
         Assert.False(Active("LuckyChestBall"));
         Assert.Equal("soccer_lucky_chest_0", BridgeController.instance.requestedProduct);
+        // Two gift slots taken: the 4H box takes the last, gold stands for the 8H and 2H boxes.
+        PlayerPrefs.SetString(StaticVar.keySaveGame[18], "8H_3600_0");
+        PlayerPrefs.SetString(StaticVar.keySaveGame[19], "8H_3600_0");
         Do("tap LuckyChest/2", "tap LuckyChestBall/0/2", "wait 8");
         Assert.True(Active("NoticationPanel/3/0"));
-        Assert.Equal("4H", Key(18).Split('_')[0]);
-        Assert.Equal("8H", Key(19).Split('_')[0]);
+        Assert.Equal("4H", Key(20).Split('_')[0]);
+        Assert.Equal("+ 30000", Text("NoticationPanel/3/4/0/2"));
+        Assert.Equal("+ 5000", Text("NoticationPanel/3/8/0/2"));
         Do("tap LuckyChest/2");
         Assert.Equal("soccer_lucky_chest_2", BridgeController.instance.requestedProduct);
         Refused("tap LuckyChestBall/0/2");
