@@ -131,7 +131,7 @@ public static class Host
     static void Hit(GameObject a, GameObject b)
     {
         Collider2D ca = Collider(a), cb = Collider(b);
-        if ((ca != null && ca.isTrigger) || (cb != null && cb.isTrigger))
+        if (ca.isTrigger || cb.isTrigger)
         {
             a.SendMessage("OnTriggerEnter2D", cb);
             b.SendMessage("OnTriggerEnter2D", ca);

@@ -252,18 +252,19 @@ public static class Scenes
         Transform holder = Make("Prefabs", null, false).transform;
         prefabs.kickerCustomerList = new GameObject[3];
         prefabs.ballCustomerList = new GameObject[3];
+        Action<GameObject> buy = g => Item(g).buy(Item(g).gameObject);
         for (int i = 0; i < 3; i++)
         {
             Transform kicker = Make<KickerListCustomize>("KickerItem_" + i, holder).transform;
             Wire(kicker.GetChild(1), g => Item(g).chooseKicker());
-            Wire(kicker.GetChild(2), g => Item(g).buy(Item(g).gameObject));
-            Wire(kicker.GetChild(3), g => Item(g).buy(Item(g).gameObject));
+            Wire(kicker.GetChild(2), buy);
+            Wire(kicker.GetChild(3), buy);
             Wire(kicker.GetChild(4), g => Item(g).upgrade(Item(g).gameObject));
             prefabs.kickerCustomerList[i] = kicker.gameObject;
             Transform ball = Make<KickerListCustomize>("BallItem_" + (i + 1), holder).transform;
             Wire(ball.GetChild(1), g => Item(g).chooseBall());
-            Wire(ball.GetChild(2), g => Item(g).buy(Item(g).gameObject));
-            Wire(ball.GetChild(3), g => Item(g).buy(Item(g).gameObject));
+            Wire(ball.GetChild(2), buy);
+            Wire(ball.GetChild(3), buy);
             prefabs.ballCustomerList[i] = ball.gameObject;
         }
     }
