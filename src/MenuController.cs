@@ -738,6 +738,13 @@ public class MenuController : MonoBehaviour
 				list.Add(this.randomKickerAnyStar(4, 0));
 				UIController.instance.setNotication(list);
 			}
+			foreach (object reward in list)
+			{
+				if (reward.GetType() == typeof(int))
+				{
+					SaveGame.instance.changeCoin((int)reward);
+				}
+			}
 		}
 	}
 

@@ -92,6 +92,8 @@ public class ShopTests : GameTest
         Assert.Equal("4H", Key(20).Split('_')[0]);
         Assert.Equal("+ 30000", Text("NoticationPanel/3/4/0/2"));
         Assert.Equal("+ 5000", Text("NoticationPanel/3/8/0/2"));
+        // The gold shown is paid with the other rewards: 10000 + 30000 + 15000 + 30000 + 5000.
+        Assert.Equal(90000, Coins);
         Do("tap LuckyChest/2");
         Assert.Equal("soccer_lucky_chest_2", BridgeController.instance.requestedProduct);
         Refused("tap LuckyChestBall/0/2");
