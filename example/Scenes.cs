@@ -223,9 +223,12 @@ public static class Scenes
         upgrade.gameObject.name = "UpgradePanel";
         upgrade.gameObject.SetActive(false);
         Wire(upgrade.GetChild(1), customize.upgradeOk);
+        Wire(upgrade.GetChild(2), () => upgrade.gameObject.SetActive(false));
         customize.kickerListParent = Make("KickerListParent", panel, false);
         GameObject chooser = Make<UIEffect>("Chooser", customize.kickerListParent.transform).gameObject;
         Wire(chooser.transform.GetChild(1), () => customize.chooseKickerClickUp(chooser));
+        // The slot's picture holds the scene's blank sprite until a slot is pressed.
+        chooser.transform.GetChild(0).GetChild(2).GetChild(0).GetComponent<Image>().sprite = new Sprite { name = "Blank" };
         customize.kickerListNormal = Make("KickerListNormal", panel).transform;
         customize.kickerListStar = Make("KickerListStar", panel).transform;
         customize.kickerListSuperStar = Make("KickerListSuperStar", panel).transform;
@@ -256,6 +259,7 @@ public static class Scenes
         for (int i = 0; i < 3; i++)
         {
             Transform kicker = Make<KickerListCustomize>("KickerItem_" + i, holder).transform;
+            Wire(kicker.GetChild(0), g => Item(g).compare());
             Wire(kicker.GetChild(1), g => Item(g).chooseKicker());
             Wire(kicker.GetChild(2), buy);
             Wire(kicker.GetChild(3), buy);

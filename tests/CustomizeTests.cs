@@ -9,8 +9,12 @@ public class CustomizeTests : GameTest
     public void AKickerChosenForASlotJoinsBothLineupsAndTheChooserCloses()
     {
         SaveGame.instance.changeCoin(15000);
-        Do("tap CustomizeTab", "wait 2", "tap Kicker_9/2", "tap TeamPanel/0/0/0/0/2");
+        Do("tap CustomizeTab", "wait 2", "tap Kicker_9/2", "tap Kicker_3/0", "tap TeamPanel/0/0/0/0/2", "tap Kicker_3/0");
         Assert.True(Active("KickerListParent"));
+        Assert.True(Get("KickerListParent/0/0/3/0").activeSelf);
+        Do("tap Kicker_9/0");
+        Assert.False(Get("KickerListParent/0/0/3/0").activeSelf);
+        Assert.Equal("Kicker_9", Get("KickerListParent/0/0/3/1").GetComponent<Image>().sprite.name);
         Do("tap Kicker_9/1", "wait 0.5");
         Assert.Equal("Kicker_9", (string)JSON.Parse(Key(1))[2]);
         Assert.Equal(Key(1), Key(2));
@@ -96,8 +100,11 @@ public class CustomizeTests : GameTest
         Assert.Equal("You want use 1,000 gold to upgrades kicker !!!", Text("UpgradePanel/0/0"));
         Do("tap UpgradePanel/1");
         Assert.Equal("You are not enough 1,000 gold !!!", Text("NoticationText"));
+        Do("tap UpgradePanel/2");
+        Assert.False(Get("UpgradePanel").activeSelf);
+        Assert.Equal(3, JSON.Parse(Key(29))[0]["Block"].AsInt);
         SaveGame.instance.changeCoin(1000);
-        Do("tap UpgradePanel/1");
+        Do("tap Kicker_1/4", "tap UpgradePanel/1");
         Assert.Equal(0, Coins);
         Assert.Equal(2, JSON.Parse(Key(28))[0]["Level"].AsInt);
         Assert.Equal(1, JSON.Parse(Key(29))[0]["Block"].AsInt);
