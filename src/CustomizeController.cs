@@ -222,7 +222,7 @@ public class CustomizeController : MonoBehaviour
             GameObject item = Instantiate(PrefapsList.instance.ballCustomerList[ballData[i].star - 1], ballList);
             item.name = ballData[i].id;
             Transform tran = item.transform;
-            tran.GetChild(0).GetChild(1).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites\\Balls\\" + ballData[i].id);
+            tran.GetChild(0).GetChild(1).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Balls/" + ballData[i].id);
             tran.GetChild(0).GetChild(0).GetComponent<Text>().text = ballData[i].name;
             if (ballChoose == ballData[i].id)
             {
@@ -269,7 +269,7 @@ public class CustomizeController : MonoBehaviour
         {
             Joystick.instance.force = Joystick.instance.getForce();
         }
-        customizePanel.transform.GetChild(0).GetChild(0).GetChild(3).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites\\Balls\\" + ballChoose);
+        customizePanel.transform.GetChild(0).GetChild(0).GetChild(3).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Balls/" + ballChoose);
 
 
     }
@@ -342,7 +342,7 @@ public class CustomizeController : MonoBehaviour
     {
         // The pressed slot's GameObject name must parse as an integer, or int.Parse throws.
         chooseKicker = int.Parse(i.name);
-        kickerListParent.transform.GetChild(0).GetChild(0).GetChild(2).GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites\\Kickers\\" + i.transform.GetChild(0).GetComponent<Image>().sprite.name);
+        kickerListParent.transform.GetChild(0).GetChild(0).GetChild(2).GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Kickers/" + i.transform.GetChild(0).GetComponent<Image>().sprite.name);
         instance.kickerListParent.transform.GetChild(0).GetChild(0).GetChild(3).GetChild(0).gameObject.SetActive(true);
         instance.kickerListParent.transform.GetChild(0).GetChild(0).GetChild(3).GetChild(1).gameObject.SetActive(false);
         kickerListParent.SetActive(true);

@@ -18,7 +18,7 @@ public class Kicker : MonoBehaviour {
 		body = this.gameObject.GetComponent<Rigidbody2D>();
 		// Scene position until load() replaces it with the configured location; resetPosition()
 		// returns here.
-		startPoint = body.transform.position;
+		startPoint = body.transform.localPosition;
 		anim = null;
 		circleCollider2D = this.GetComponent<CircleCollider2D>();
 
@@ -43,7 +43,7 @@ public class Kicker : MonoBehaviour {
 		}
 	}
 	public void resetPosition(){
-		body.transform.position = startPoint;
+		body.transform.localPosition = startPoint;
 	}
 	public IEnumerator load(float f){
 		yield return new WaitForSeconds(f);

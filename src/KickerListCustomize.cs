@@ -20,7 +20,7 @@ public class KickerListCustomize : MonoBehaviour {
 		if(t.GetComponent<Image>().sprite.name != gameObject.name){
 			// The sprite must exist under Resources/Sprites/Kickers with the same name as this
 			// object.
-			CustomizeController.instance.kickerListParent.transform.GetChild(0).GetChild(0).GetChild(3).GetChild(1).GetComponent<Image>().sprite = Resources.Load<Sprite>(@"Sprites\Kickers\" + gameObject.name);
+			CustomizeController.instance.kickerListParent.transform.GetChild(0).GetChild(0).GetChild(3).GetChild(1).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Kickers/" + gameObject.name);
 				CustomizeController.instance.kickerListParent.transform.GetChild(0).GetChild(0).GetChild(3).GetChild(1).GetComponent<Image>().SetNativeSize();
 			CustomizeController.instance.kickerListParent.transform.GetChild(0).GetChild(0).GetChild(3).GetChild(0).gameObject.SetActive(false);
 			CustomizeController.instance.kickerListParent.transform.GetChild(0).GetChild(0).GetChild(3).GetChild(1).gameObject.SetActive(true);

@@ -210,7 +210,7 @@ public class ShopController : MonoBehaviour
                     g.GetChild(0).GetComponent<Text>().text = data.name;
                     // A star value of 0 would index child -1 and throw.
                     g.GetChild(1).GetChild(data.star - 1).gameObject.SetActive(true);
-                    g.GetChild(3).GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites\\Kickers\\" + data.iD);
+                    g.GetChild(3).GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Kickers/" + data.iD);
                     g.GetChild(3).GetChild(0).GetComponent<Image>().SetNativeSize();
                     // Scales the image to a height of 180 while keeping its aspect ratio, e.g. a
                     // native size of 240x120 becomes 360x180.

@@ -298,19 +298,19 @@ public class UIController : MonoBehaviour {
 				noticationPanel.GetChild (0).gameObject.SetActive (true);
 			} else if (list [0].GetType() == typeof(string)) {
 				if (list [0] == "Gift_8H") {
-					setNoticationBallGift (noticationPanel.GetChild (0).GetChild (3).GetChild (1).GetComponent<Image> (), "Sprites\\BallGifts\\" + (string)list [0], noticationPanel.GetChild (0).GetChild (3).GetChild (2).GetComponent<Text> (), 1);
+					setNoticationBallGift (noticationPanel.GetChild (0).GetChild (3).GetChild (1).GetComponent<Image> (), "Sprites/BallGifts/" + (string)list [0], noticationPanel.GetChild (0).GetChild (3).GetChild (2).GetComponent<Text> (), 1);
 					noticationPanel.GetChild (0).GetChild (1).gameObject.SetActive (false);
 					noticationPanel.GetChild (0).GetChild (2).gameObject.SetActive (false);
 					noticationPanel.GetChild (0).GetChild (3).gameObject.SetActive (true);
 					noticationPanel.GetChild (0).gameObject.SetActive (true);
 				} else if (list [0] == "Gift_4H"){
-					setNoticationBallGift (noticationPanel.GetChild (0).GetChild (3).GetChild (1).GetComponent<Image> (), "Sprites\\BallGifts\\" + (string)list [0], noticationPanel.GetChild (0).GetChild (3).GetChild (2).GetComponent<Text> (), 1);
+					setNoticationBallGift (noticationPanel.GetChild (0).GetChild (3).GetChild (1).GetComponent<Image> (), "Sprites/BallGifts/" + (string)list [0], noticationPanel.GetChild (0).GetChild (3).GetChild (2).GetComponent<Text> (), 1);
 					noticationPanel.GetChild (0).GetChild (1).gameObject.SetActive (false);
 					noticationPanel.GetChild (0).GetChild (2).gameObject.SetActive (false);
 					noticationPanel.GetChild (0).GetChild (3).gameObject.SetActive (true);
 					noticationPanel.GetChild (0).gameObject.SetActive (true);
 				} else if (list [0] == "Gift_2H"){
-					setNoticationBallGift (noticationPanel.GetChild (0).GetChild (3).GetChild (1).GetComponent<Image> (), "Sprites\\BallGifts\\" + (string)list [0], noticationPanel.GetChild (0).GetChild (3).GetChild (2).GetComponent<Text> (), 1);
+					setNoticationBallGift (noticationPanel.GetChild (0).GetChild (3).GetChild (1).GetComponent<Image> (), "Sprites/BallGifts/" + (string)list [0], noticationPanel.GetChild (0).GetChild (3).GetChild (2).GetComponent<Text> (), 1);
 					noticationPanel.GetChild (0).GetChild (1).gameObject.SetActive (false);
 					noticationPanel.GetChild (0).GetChild (2).gameObject.SetActive (false);
 					noticationPanel.GetChild (0).GetChild (3).gameObject.SetActive (true);
@@ -398,17 +398,17 @@ public class UIController : MonoBehaviour {
 				noticationPanel.GetChild (3).GetChild (i).GetChild (2).gameObject.SetActive (false);
 			} else if (list [i - 1].GetType() == typeof(string)) {
 				if (list [i - 1] == "Gift_8H") {
-					setNoticationBallGift (noticationPanel.GetChild (3).GetChild (i).GetChild (2).GetChild(1).GetComponent<Image> (), "Sprites\\BallGifts\\" + (string)list [i - 1], noticationPanel.GetChild (3).GetChild (i).GetChild (2).GetChild(2).GetComponent<Text> (), 1);
+					setNoticationBallGift (noticationPanel.GetChild (3).GetChild (i).GetChild (2).GetChild(1).GetComponent<Image> (), "Sprites/BallGifts/" + (string)list [i - 1], noticationPanel.GetChild (3).GetChild (i).GetChild (2).GetChild(2).GetComponent<Text> (), 1);
 					noticationPanel.GetChild (3).GetChild (i).GetChild (0).gameObject.SetActive (false);
 					noticationPanel.GetChild (3).GetChild (i).GetChild (1).gameObject.SetActive (false);
 					noticationPanel.GetChild (3).GetChild (i).GetChild (2).gameObject.SetActive (true);
 				} else if (list [i - 1] == "Gift_4H"){
-					setNoticationBallGift (noticationPanel.GetChild (3).GetChild (i).GetChild (2).GetChild(1).GetComponent<Image> (), "Sprites\\BallGifts\\" + (string)list [i - 1], noticationPanel.GetChild (3).GetChild (i).GetChild (2).GetChild(2).GetComponent<Text> (), 1);
+					setNoticationBallGift (noticationPanel.GetChild (3).GetChild (i).GetChild (2).GetChild(1).GetComponent<Image> (), "Sprites/BallGifts/" + (string)list [i - 1], noticationPanel.GetChild (3).GetChild (i).GetChild (2).GetChild(2).GetComponent<Text> (), 1);
 					noticationPanel.GetChild (3).GetChild (i).GetChild (0).gameObject.SetActive (false);
 					noticationPanel.GetChild (3).GetChild (i).GetChild (1).gameObject.SetActive (false);
 					noticationPanel.GetChild (3).GetChild (i).GetChild (2).gameObject.SetActive (true);
 				} else if (list [i - 1] == "Gift_2H"){
-					setNoticationBallGift (noticationPanel.GetChild (3).GetChild (i).GetChild (2).GetChild(1).GetComponent<Image> (), "Sprites\\BallGifts\\" + (string)list [i - 1], noticationPanel.GetChild (3).GetChild (i).GetChild (2).GetChild(2).GetComponent<Text> (), 1);
+					setNoticationBallGift (noticationPanel.GetChild (3).GetChild (i).GetChild (2).GetChild(1).GetComponent<Image> (), "Sprites/BallGifts/" + (string)list [i - 1], noticationPanel.GetChild (3).GetChild (i).GetChild (2).GetChild(2).GetComponent<Text> (), 1);
 					noticationPanel.GetChild (3).GetChild (i).GetChild (0).gameObject.SetActive (false);
 					noticationPanel.GetChild (3).GetChild (i).GetChild (1).gameObject.SetActive (false);
 					noticationPanel.GetChild (3).GetChild (i).GetChild (2).gameObject.SetActive (true);
@@ -447,7 +447,7 @@ public class UIController : MonoBehaviour {
 		t.text = "+ " + j;
 	}
 	void setNoticationBall(Transform t, BallData i){
-        t.GetChild(3).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites\\Balls\\" + i.id);
+        t.GetChild(3).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Balls/" + i.id);
         t.GetChild(3).GetComponent<Image>().SetNativeSize();
         t.GetChild(1).GetComponent<Text>().text = i.name;
         // Only the star icon whose position equals the star value is turned on; the others are
@@ -461,7 +461,7 @@ public class UIController : MonoBehaviour {
         }
 	}
 	void setNoticationKicker(Transform t, KickerInfo i){
-        t.GetChild(3).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites\\Kickers\\" + i.iD);
+        t.GetChild(3).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Kickers/" + i.iD);
         t.GetChild(3).GetComponent<Image>().SetNativeSize();
         t.GetChild(1).GetComponent<Text>().text = i.name;
         for (int x = 0; x < 5; x++) {

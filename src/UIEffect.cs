@@ -52,7 +52,7 @@ public class UIEffect : MonoBehaviour
     
     public void slideIn(string  g)
     {
-        StartCoroutine(fillSlideOut(g));
+        StartCoroutine(fillSlideIn(g));
     }
     IEnumerator fillSlideIn(string g)
     {
