@@ -97,7 +97,7 @@ namespace UnityEngine
         /// <summary>A blank placeholder named after the path's last part.</summary>
         public static T Load<T>(string path) where T : Object, new()
         {
-            return new T { name = path.Substring(path.LastIndexOfAny(new[] { '/', '\\' }) + 1) };
+            return new T { name = path.Substring(path.LastIndexOf('/') + 1) };
         }
     }
 
