@@ -64,17 +64,17 @@ public class RealTime : MonoBehaviour
         if (second > 0)
         {
             // Minutes are not capped at 59, so 3600 becomes "60:00".
-            string phut = (second / 60) + "";
-            string giay = (second % 60) + "";
-            if (phut.Length == 1)
+            string minutePart = (second / 60) + "";
+            string secondPart = (second % 60) + "";
+            if (minutePart.Length == 1)
             {
-                phut = "0" + phut;
+                minutePart = "0" + minutePart;
             }
-            if (giay.Length == 1)
+            if (secondPart.Length == 1)
             {
-                giay = "0" + giay;
+                secondPart = "0" + secondPart;
             }
-            return phut + ":" + giay;
+            return minutePart + ":" + secondPart;
         }
         return "open";
 
@@ -82,14 +82,14 @@ public class RealTime : MonoBehaviour
     /// <summary>
     /// The gift key has the form date_step_remaining, and a malformed key throws into getTime's
     /// catch block. A new day, or step 7 on a new day, resets it to step 1 with day seconds left;
-    /// the same day counts down by egg each tick.
+    /// the same day counts down by tickSeconds each tick.
     /// </summary>
     void setTimeOnline()
     {
         string keyGiftGet = SaveGame.instance.getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.gift]);
         string keyGiftGetTemp = string.Empty;
         string stringFirstGift = string.Empty;
-        int egg = 1;
+        int tickSeconds = 1;
         int day = 3;
         // Step "7" is treated as the end of the cycle; it waits for the date to change instead of
         // counting down.
@@ -105,8 +105,8 @@ public class RealTime : MonoBehaviour
                 }
                 else
                 {
-                    keyGiftGetTemp = date + "_" + keyGiftGet.Split('_')[1] + "_" + (int.Parse(keyGiftGet.Split('_')[2]) - egg);
-                    stringFirstGift = date + "_" + keyGiftGet.Split('_')[1] + "_" + convertSecondToMinute(int.Parse(keyGiftGet.Split('_')[2]) - egg);
+                    keyGiftGetTemp = date + "_" + keyGiftGet.Split('_')[1] + "_" + (int.Parse(keyGiftGet.Split('_')[2]) - tickSeconds);
+                    stringFirstGift = date + "_" + keyGiftGet.Split('_')[1] + "_" + convertSecondToMinute(int.Parse(keyGiftGet.Split('_')[2]) - tickSeconds);
                 }
                 SaveGame.instance.setKey(keyGiftGetTemp, StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.gift]);
             }
@@ -130,46 +130,45 @@ public class RealTime : MonoBehaviour
                 stringFirstGift = keyGiftGet;
             }
         }
-        string[] timeTextPackageGake = new string[4];
+        string[] timeTextGiftBox = new string[4];
         // Four gift boxes, read from four consecutive save-key slots that start at
-        // giftPackageGake. Each value is name_duration_startSeconds, or "Null" for an empty slot.
+        // giftBox. Each value is name_duration_startSeconds, or "Null" for an empty slot.
         for (int i = 0; i < 4; i++)
         {
-            string keyGiftGakeGet = SaveGame.instance.getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.giftPackageGake + i]);
-            string keyGiftGakeTemp = string.Empty;
-            if (keyGiftGakeGet.Split('_')[0] != "Null")
+            string keyGiftBoxGet = SaveGame.instance.getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.giftBox + i]);
+            if (keyGiftBoxGet.Split('_')[0] != "Null")
             {
                 // A start time of 0 means unlocking has not begun.
-                if (int.Parse(keyGiftGakeGet.Split('_')[2]) == 0)
+                if (int.Parse(keyGiftBoxGet.Split('_')[2]) == 0)
                 {
-                    timeTextPackageGake[i] = keyGiftGakeGet.Split('_')[0] + "_" + "Start\nUnlocking" + "_" + "Null";
+                    timeTextGiftBox[i] = keyGiftBoxGet.Split('_')[0] + "_" + "Start\nUnlocking" + "_" + "Null";
                 }
                 else
                 {
                     // Still unlocking while duration >= now - start. The time left is start +
                     // duration - now, e.g. start 1000, duration 300 and now 1100 show "03:20".
-                    if (int.Parse(keyGiftGakeGet.Split('_')[1]) >= seconds - int.Parse(keyGiftGakeGet.Split('_')[2]))
+                    if (int.Parse(keyGiftBoxGet.Split('_')[1]) >= seconds - int.Parse(keyGiftBoxGet.Split('_')[2]))
                     {
-                        timeTextPackageGake[i] = keyGiftGakeGet.Split('_')[0] + "_" + convertSecondToMinute(-seconds + int.Parse(keyGiftGakeGet.Split('_')[2]) + int.Parse(keyGiftGakeGet.Split('_')[1])) + "_0";
+                        timeTextGiftBox[i] = keyGiftBoxGet.Split('_')[0] + "_" + convertSecondToMinute(-seconds + int.Parse(keyGiftBoxGet.Split('_')[2]) + int.Parse(keyGiftBoxGet.Split('_')[1])) + "_0";
                     }
                     else
                     {
                         // Once unlocking has finished, the start time is passed on in the third
                         // field in place of "0"/"Null".
-                        timeTextPackageGake[i] = keyGiftGakeGet.Split('_')[0] + "_" + "Tap to open" + "_" + keyGiftGakeGet.Split('_')[2];
+                        timeTextGiftBox[i] = keyGiftBoxGet.Split('_')[0] + "_" + "Tap to open" + "_" + keyGiftBoxGet.Split('_')[2];
                     }
                 }
             }
             else
             {
-                timeTextPackageGake[i] = "Null_" + "00:00" + "_0";
+                timeTextGiftBox[i] = "Null_" + "00:00" + "_0";
             }
 
         }
         // Only runs while the menu scene exists, although the call goes through UIController.
         if (MenuController.instance != null)
         {
-            UIController.instance.setTimeGift(stringFirstGift, timeTextPackageGake);
+            UIController.instance.setTimeGift(stringFirstGift, timeTextGiftBox);
         }
     }
     /// <summary>
@@ -178,17 +177,17 @@ public class RealTime : MonoBehaviour
     /// </summary>
     public string secondToString(int second)
     {
-        string phut = (second / 60) + "";
-        string giay = (second % 60) + "";
-        if (phut.Length == 1)
+        string minutePart = (second / 60) + "";
+        string secondPart = (second % 60) + "";
+        if (minutePart.Length == 1)
         {
-            phut = "0" + phut;
+            minutePart = "0" + minutePart;
         }
-        if (giay.Length == 1)
+        if (secondPart.Length == 1)
         {
-            giay = "0" + giay;
+            secondPart = "0" + secondPart;
         }
-        return phut + ":" + giay;
+        return minutePart + ":" + secondPart;
 
     }
 }

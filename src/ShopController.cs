@@ -46,8 +46,7 @@ public class ShopController : MonoBehaviour
     public void buyBall(GameObject g)
     {
         string s = g.name;
-        List<BallData> balldata = Mode.instance.ballData;
-        foreach (BallData data in balldata)
+        foreach (BallData data in Mode.instance.ballData)
         {
             if (data.id == s)
             {
@@ -63,9 +62,9 @@ public class ShopController : MonoBehaviour
                         Mode.instance.ballOwned = SaveGame.instance.getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.nameBallOwn]).Split(',');
                         Debug.Log(SaveGame.instance.getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.nameBallOwn]) + "   " + data.id);
                         CustomizeController.instance.loadBall();
-                        List<object> dataToServer = new List<object>();
-                        dataToServer.Add(data);
-                        UIController.instance.setNotication(dataToServer);
+                        List<object> notification = new List<object>();
+                        notification.Add(data);
+                        UIController.instance.setNotication(notification);
                         SoundController.instance.turnOnMusic((int)SoundController.TypeSound.buyKickerMusic);
                     }
                 }
@@ -93,9 +92,9 @@ public class ShopController : MonoBehaviour
                         Mode.instance.ballOwned = SaveGame.instance.getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.nameBallOwn]).Split(',');
                         Debug.Log(SaveGame.instance.getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.nameBallOwn]) + "   " + data.id);
                         CustomizeController.instance.loadBall();
-                        List<object> dataToServer = new List<object>();
-                        dataToServer.Add(data);
-                        UIController.instance.setNotication(dataToServer);
+                        List<object> notification = new List<object>();
+                        notification.Add(data);
+                        UIController.instance.setNotication(notification);
                         SoundController.instance.turnOnMusic((int)SoundController.TypeSound.buyKickerMusic);
                     });
 
@@ -112,8 +111,7 @@ public class ShopController : MonoBehaviour
     public void buyKickers(GameObject g)
     {
         string s = g.name;
-        List<KickerInfo> kicker = Mode.instance.kickerData;
-        foreach (KickerInfo data in kicker)
+        foreach (KickerInfo data in Mode.instance.kickerData)
         {
             if (data.iD == s)
             {
@@ -123,15 +121,15 @@ public class ShopController : MonoBehaviour
                     {
                         // Re-read just before the append so that the saved array is always
                         // current.
-                        JSONNode dataTemp = JSONNode.Parse(SaveGame.instance.getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerData]));
+                        JSONNode ownedKickers = JSONNode.Parse(SaveGame.instance.getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerOwned]));
 
-                        dataTemp.Add(data.iD);
-                        SaveGame.instance.setKey(dataTemp.ToString(), StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerData]);
+                        ownedKickers.Add(data.iD);
+                        SaveGame.instance.setKey(ownedKickers.ToString(), StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerOwned]);
                         Mode.instance.loadKickerOwn();
                         CustomizeController.instance.loadKicker();
-                        List<object> dataToServer = new List<object>();
-                        dataToServer.Add(data);
-                        UIController.instance.setNotication(dataToServer);
+                        List<object> notification = new List<object>();
+                        notification.Add(data);
+                        UIController.instance.setNotication(notification);
                         SoundController.instance.turnOnMusic((int)SoundController.TypeSound.buyKickerMusic);
                     }
                     else
@@ -171,15 +169,15 @@ public class ShopController : MonoBehaviour
                     onPurchaseSuccess.AddListener(delegate (string result)
                     {
 
-                        JSONNode dataTemp = JSONNode.Parse(SaveGame.instance.getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerData]));
+                        JSONNode ownedKickers = JSONNode.Parse(SaveGame.instance.getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerOwned]));
 
-                        dataTemp.Add(data.iD);
-                        SaveGame.instance.setKey(dataTemp.ToString(), StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerData]);
+                        ownedKickers.Add(data.iD);
+                        SaveGame.instance.setKey(ownedKickers.ToString(), StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerOwned]);
                         Mode.instance.loadKickerOwn();
                         CustomizeController.instance.loadKicker();
-                        List<object> dataToServer = new List<object>();
-                        dataToServer.Add(data);
-                        UIController.instance.setNotication(dataToServer);
+                        List<object> notification = new List<object>();
+                        notification.Add(data);
+                        UIController.instance.setNotication(notification);
                         SoundController.instance.turnOnMusic((int)SoundController.TypeSound.buyKickerMusic);
                     });
 
@@ -268,10 +266,9 @@ public class ShopController : MonoBehaviour
     /// </summary>
     public void buyDailyDeal(Image n)
     {
-        List<KickerInfo> data = Mode.instance.kickerData;
         string nameKicker = n.sprite.name;
-        Debug.Log(getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerData]));
-        foreach (KickerInfo info in data)
+        Debug.Log(getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerOwned]));
+        foreach (KickerInfo info in Mode.instance.kickerData)
         {
             if (info.iD == nameKicker && info.type == 0)
             {
@@ -280,33 +277,33 @@ public class ShopController : MonoBehaviour
                 {
                     if (!checkKickerBuy(nameKicker))
                     {
-                        JSONNode data1 = JSONNode.Parse(getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerData]));
+                        JSONNode ownedKickers = JSONNode.Parse(getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerOwned]));
 
-                        data1.Add(info.iD);
-                        SaveGame.instance.setKey(data1.ToString(), StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerData]);
+                        ownedKickers.Add(info.iD);
+                        SaveGame.instance.setKey(ownedKickers.ToString(), StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerOwned]);
                         Mode.instance.loadKickerOwn();
                         CustomizeController.instance.loadKicker();
-                        List<object> dataToServer = new List<object>();
-                        dataToServer.Add(info);
-                        UIController.instance.setNotication(dataToServer);
+                        List<object> notification = new List<object>();
+                        notification.Add(info);
+                        UIController.instance.setNotication(notification);
                         SoundController.instance.turnOnMusic((int)SoundController.TypeSound.DailyDealMusic);
                     }
                     else
                     {
-                        JSONNode data1 = JSONNode.Parse(getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerBlockLock]));
+                        JSONNode blockData = JSONNode.Parse(getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerBlockLock]));
                         // When no entry matches, coins are spent and nothing changes.
-                        for (int i = 0; i < data1.Count; i++)
+                        for (int i = 0; i < blockData.Count; i++)
                         {
-                            if (data1[i]["ID"] == nameKicker)
+                            if (blockData[i]["ID"] == nameKicker)
                             {
-                                data1[i]["Block"].AsInt++;
-                                Debug.Log((string)data1[i]["ID"] + "   " + data1[i]["Block"].AsInt);
-                                setKey(data1.ToString(), StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerBlockLock]);
+                                blockData[i]["Block"].AsInt++;
+                                Debug.Log((string)blockData[i]["ID"] + "   " + blockData[i]["Block"].AsInt);
+                                setKey(blockData.ToString(), StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerBlockLock]);
                                 Debug.Log("block  " + getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerBlockLock]));
                                 CustomizeController.instance.loadKicker();
-                                List<object> dataToServer = new List<object>();
-                                dataToServer.Add(info);
-                                UIController.instance.setNotication(dataToServer);
+                                List<object> notification = new List<object>();
+                                notification.Add(info);
+                                UIController.instance.setNotication(notification);
                                 SoundController.instance.turnOnMusic((int)SoundController.TypeSound.DailyDealMusic);
                                 break;
 
@@ -326,7 +323,7 @@ public class ShopController : MonoBehaviour
     /// </summary>
     public bool checkKickerBuy(string id)
     {
-        JSONNode d = JSONNode.Parse(getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerData]));
+        JSONNode d = JSONNode.Parse(getKey(StaticVar.keySaveGame[(int)StaticVar.KeySaveGame.kickerOwned]));
         foreach (JSONNode data in d)
         {
             string s = data;
@@ -366,9 +363,9 @@ public class ShopController : MonoBehaviour
         UnityStringEvent onPurchaseSuccess = new UnityStringEvent();
         onPurchaseSuccess.AddListener(delegate (string result)
         {
-            List<object> data1 = new List<object>();
-            data1.Add(k);
-            UIController.instance.setNotication(data1);
+            List<object> notification = new List<object>();
+            notification.Add(k);
+            UIController.instance.setNotication(notification);
         });
 
 
@@ -425,9 +422,9 @@ public class ShopController : MonoBehaviour
         UnityEvent unityEvent = new UnityEvent();
         unityEvent.AddListener(delegate ()
             {
-                List<object> data1 = new List<object>();
-                data1.Add(i);
-                UIController.instance.setNotication(data1);
+                List<object> notification = new List<object>();
+                notification.Add(i);
+                UIController.instance.setNotication(notification);
             });
         LormeTix.Bridge.BridgeController.instance.ShowRewardedAd(unityEvent, null);
     }
@@ -519,8 +516,7 @@ public class ShopController : MonoBehaviour
         {
             DateTime date1 = DateTime.Now;
             string format = "dd:MM:yyyy";
-            string dateString = date1.ToString(format);
-            return dateString;
+            return date1.ToString(format);
         }
         catch (Exception)
         {
