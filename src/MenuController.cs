@@ -78,12 +78,11 @@ public class MenuController : MonoBehaviour
 		this.isSlide = false;
 		yield return new WaitForSeconds(f);
 		this.isSlide = true;
-		yield break;
 	}
 
 	public void changePanel(int i)
 	{
-		float num = 0.5f;
+		float slideDelay = 0.5f;
 		// isSlide is false for 0.5 s after each switch, which drops taps made while a transition
 		// is still running.
 		if (this.isSlide)
@@ -98,7 +97,7 @@ public class MenuController : MonoBehaviour
 					this.bottom[0].SetActive(true);
 					this.bottom[1].SetActive(false);
 					this.bottom[2].SetActive(false);
-					base.StartCoroutine(this.dlaySlide(num));
+					base.StartCoroutine(this.dlaySlide(slideDelay));
 				}
 			}
 			else if (i == 1)
@@ -122,7 +121,7 @@ public class MenuController : MonoBehaviour
 					// Opens the shop scrolled to the end (1) after 1 s; case 2 below opens the
 					// same shop at 0.
 					base.StartCoroutine(this.delaySetScrollbar(this.shopPanel.transform.GetChild(0).GetChild(0).GetChild(1).GetComponent<Scrollbar>(), 1f, 1f));
-					base.StartCoroutine(this.dlaySlide(num));
+					base.StartCoroutine(this.dlaySlide(slideDelay));
 				}
 			}
 			else if (i == -1)
@@ -147,7 +146,7 @@ public class MenuController : MonoBehaviour
 					this.bottom[0].SetActive(false);
 					this.bottom[1].SetActive(false);
 					this.bottom[2].SetActive(true);
-					base.StartCoroutine(this.dlaySlide(num));
+					base.StartCoroutine(this.dlaySlide(slideDelay));
 					// The kicker and ball lists reload 1.3 s later, after the panel transition.
 					base.StartCoroutine(this.delayEvent(1.3f, unityEvent));
 				}
@@ -167,7 +166,7 @@ public class MenuController : MonoBehaviour
 				this.bottom[1].SetActive(true);
 				this.bottom[2].SetActive(false);
 				base.StartCoroutine(this.delaySetScrollbar(this.shopPanel.transform.GetChild(0).GetChild(0).GetChild(1).GetComponent<Scrollbar>(), 0f, 1f));
-				base.StartCoroutine(this.dlaySlide(num));
+				base.StartCoroutine(this.dlaySlide(slideDelay));
 			}
 		}
 	}
@@ -176,32 +175,30 @@ public class MenuController : MonoBehaviour
 	{
 		yield return new WaitForSeconds(f);
 		e.Invoke();
-		yield break;
 	}
 
 	private IEnumerator delaySetScrollbar(Scrollbar scroll, float f, float time)
 	{
 		yield return new WaitForSeconds(time);
 		scroll.value = f;
-		yield break;
 	}
 
 	public void loadLevel()
 	{
 		// The map has 5 rows of 15 levels (75 in all). Rows are the children at 8, 6, 4, 2, 0, so
 		// level 0 is the first node of child 8.
-		Transform transform = this.singleplayerPanel.transform.GetChild(0).GetChild(0);
+		Transform map = this.singleplayerPanel.transform.GetChild(0).GetChild(0);
 		int level = SaveGame.instance.getKey(StaticVar.keySaveGame[7], 0);
 		// The map scroll tracks progress: level 30 gives 30/75 = 0.4.
-		base.StartCoroutine(this.setScroll(this.scroll, (float)level / 75f, 0.3f));
+		base.StartCoroutine(this.setScroll(this.scroll, level / 75f, 0.3f));
 		for (int i = 0; i < 9; i += 2)
 		{
-			Transform child = transform.GetChild(8 - i).GetChild(0);
+			Transform child = map.GetChild(8 - i).GetChild(0);
 			for (int j = 0; j < 15; j++)
 			{
 				// Level index for a row and column: i=4, j=3 gives 2*15+3 = 33.
-				int num = i / 2 * 15 + j;
-				if (num == level)
+				int nodeLevel = i / 2 * 15 + j;
+				if (nodeLevel == level)
 				{
 					// Node j's path segment is j-1, because the first node of a row has no
 					// incoming segment.
@@ -214,7 +211,7 @@ public class MenuController : MonoBehaviour
 					// Nodes past the current level keep their prefab state.
 					return;
 				}
-				if (num < level)
+				if (nodeLevel < level)
 				{
 					if (j > 0)
 					{
@@ -232,16 +229,12 @@ public class MenuController : MonoBehaviour
 	{
 		yield return new WaitForSeconds(time);
 		scroll.value = value;
-		yield break;
 	}
 
 	public void earnDailyGift()
 	{
 		string key = SaveGame.instance.getKey(StaticVar.keySaveGame[16]);
-		string[] parts = key.Split(new char[]
-		{
-			'_'
-		});
+		string[] parts = key.Split('_');
 		int day = int.Parse(parts[1]);
 		int[] delays = new int[]
 		{
@@ -265,15 +258,7 @@ public class MenuController : MonoBehaviour
 			{
 				if (day < 6)
 				{
-					string text = string.Concat(new object[]
-					{
-						RealTime.instance.date,
-						"_",
-						day + 1,
-						"_",
-						delays[day]
-					});
-					SaveGame.instance.setKey(text, StaticVar.keySaveGame[16]);
+					SaveGame.instance.setKey(RealTime.instance.date + "_" + (day + 1) + "_" + delays[day], StaticVar.keySaveGame[16]);
 				}
 				else
 				{
@@ -335,18 +320,14 @@ public class MenuController : MonoBehaviour
 		// A gift slot holds "label_duration_start". The label "Null" marks an empty slot. A start
 		// of "0" means the timer has not begun.
 		string key = SaveGame.instance.getKey(StaticVar.keySaveGame[i]);
-		string[] parts = key.Split(new char[]
-		{
-			'_'
-		});
+		string[] parts = key.Split('_');
 		if (parts[0] != "Null")
 		{
 			if (parts[2] == "0")
 			{
 				// The first tap only stamps the current time as the start; the gift opens on a
 				// later call.
-				string text = parts[0] + "_" + parts[1] + "_" + RealTime.instance.seconds;
-				SaveGame.instance.setKey(text, StaticVar.keySaveGame[i]);
+				SaveGame.instance.setKey(parts[0] + "_" + parts[1] + "_" + RealTime.instance.seconds, StaticVar.keySaveGame[i]);
 			}
 			else if (RealTime.instance.seconds - int.Parse(parts[2]) >= int.Parse(parts[1]))
 			{
@@ -403,8 +384,7 @@ public class MenuController : MonoBehaviour
 		}
 		else
 		{
-			string text = "Null_0_0";
-			SaveGame.instance.setKey(text, StaticVar.keySaveGame[i]);
+			SaveGame.instance.setKey("Null_0_0", StaticVar.keySaveGame[i]);
 		}
 	}
 
@@ -757,13 +737,13 @@ public class MenuController : MonoBehaviour
 
 	public void addKicker(KickerInfo k)
 	{
-		JSONNode jsonnode = JSON.Parse(SaveGame.instance.getKey(StaticVar.keySaveGame[29]));
-		for (int i = 0; i < jsonnode.Count; i++)
+		JSONNode blockData = JSON.Parse(SaveGame.instance.getKey(StaticVar.keySaveGame[29]));
+		for (int i = 0; i < blockData.Count; i++)
 		{
-			if (jsonnode[i]["ID"] == k.iD)
+			if (blockData[i]["ID"] == k.iD)
 			{
-				jsonnode[i]["Block"].AsInt++;
-				SaveGame.instance.setKey(jsonnode.ToString(), StaticVar.keySaveGame[29]);
+				blockData[i]["Block"].AsInt++;
+				SaveGame.instance.setKey(blockData.ToString(), StaticVar.keySaveGame[29]);
 				CustomizeController.instance.loadKicker();
 				break;
 			}
@@ -777,8 +757,7 @@ public class MenuController : MonoBehaviour
 	public void randomKickerAnyStar(int star)
 	{
 		List<KickerInfo> list = new List<KickerInfo>();
-		List<KickerInfo> kickerData = Mode.instance.kickerData;
-		foreach (KickerInfo kickerInfo in kickerData)
+		foreach (KickerInfo kickerInfo in Mode.instance.kickerData)
 		{
 			if (kickerInfo.star == star)
 			{
@@ -789,9 +768,9 @@ public class MenuController : MonoBehaviour
 		List<object> notification = new List<object>();
 		if (!ShopController.instance.checkKickerBuy(list[index].iD))
 		{
-			JSONNode jsonnode = JSON.Parse(SaveGame.instance.getKey(StaticVar.keySaveGame[0]));
-			jsonnode.Add(list[index].iD);
-			SaveGame.instance.setKey(jsonnode.ToString(), StaticVar.keySaveGame[0]);
+			JSONNode ownedKickers = JSON.Parse(SaveGame.instance.getKey(StaticVar.keySaveGame[0]));
+			ownedKickers.Add(list[index].iD);
+			SaveGame.instance.setKey(ownedKickers.ToString(), StaticVar.keySaveGame[0]);
 			Mode.instance.loadKickerOwn();
 			notification = new List<object>();
 			notification.Add(list[index]);
@@ -822,8 +801,7 @@ public class MenuController : MonoBehaviour
 	public object randomKickerAnyStar(int star, int i)
 	{
 		List<KickerInfo> list = new List<KickerInfo>();
-		List<KickerInfo> kickerData = Mode.instance.kickerData;
-		foreach (KickerInfo kickerInfo in kickerData)
+		foreach (KickerInfo kickerInfo in Mode.instance.kickerData)
 		{
 			if (kickerInfo.star == star)
 			{
@@ -833,9 +811,9 @@ public class MenuController : MonoBehaviour
 		int index = UnityEngine.Random.Range(0, list.Count);
 		if (!ShopController.instance.checkKickerBuy(list[index].iD))
 		{
-			JSONNode jsonnode = JSON.Parse(SaveGame.instance.getKey(StaticVar.keySaveGame[0]));
-			jsonnode.Add(list[index].iD);
-			SaveGame.instance.setKey(jsonnode.ToString(), StaticVar.keySaveGame[0]);
+			JSONNode ownedKickers = JSON.Parse(SaveGame.instance.getKey(StaticVar.keySaveGame[0]));
+			ownedKickers.Add(list[index].iD);
+			SaveGame.instance.setKey(ownedKickers.ToString(), StaticVar.keySaveGame[0]);
 			Mode.instance.loadKickerOwn();
 			return list[index];
 		}
@@ -859,10 +837,7 @@ public class MenuController : MonoBehaviour
 	public void randomBallAnyStar(int star)
 	{
 		List<BallData> list = Mode.instance.ballData;
-		string[] array = SaveGame.instance.getKey(StaticVar.keySaveGame[27]).Split(new char[]
-		{
-			','
-		});
+		string[] ballOwned = SaveGame.instance.getKey(StaticVar.keySaveGame[27]).Split(',');
 		if (Mode.instance.ballOwned.Length >= list.Count)
 		{
 			List<object> notification = new List<object>();
@@ -881,7 +856,7 @@ public class MenuController : MonoBehaviour
 			List<BallData> candidates = new List<BallData>();
 			for (int i = 0; i < list.Count; i++)
 			{
-				if (Array.IndexOf<string>(array, list[i].id) < 0 && list[i].star == star)
+				if (Array.IndexOf<string>(ballOwned, list[i].id) < 0 && list[i].star == star)
 				{
 					candidates.Add(list[i]);
 				}
@@ -893,10 +868,7 @@ public class MenuController : MonoBehaviour
 				// The owned list is comma-joined; ballOwned is re-split from storage so the next
 				// draw excludes the new ball.
 				SaveGame.instance.setKey(SaveGame.instance.getKey(StaticVar.keySaveGame[27]) + "," + ballData.id, StaticVar.keySaveGame[27]);
-				Mode.instance.ballOwned = SaveGame.instance.getKey(StaticVar.keySaveGame[27]).Split(new char[]
-				{
-					','
-				});
+				Mode.instance.ballOwned = SaveGame.instance.getKey(StaticVar.keySaveGame[27]).Split(',');
 				List<object> notification = new List<object>();
 				notification.Add(ballData);
 				UIController.instance.setNotication(notification);
@@ -923,10 +895,7 @@ public class MenuController : MonoBehaviour
 	public object randomBallAnyStar(int star, int i)
 	{
 		List<BallData> list = Mode.instance.ballData;
-		string[] array = SaveGame.instance.getKey(StaticVar.keySaveGame[27]).Split(new char[]
-		{
-			','
-		});
+		string[] ballOwned = SaveGame.instance.getKey(StaticVar.keySaveGame[27]).Split(',');
 		if (Mode.instance.ballOwned.Length >= list.Count)
 		{
 			if (star == 2)
@@ -943,7 +912,7 @@ public class MenuController : MonoBehaviour
 			List<BallData> candidates = new List<BallData>();
 			for (int j = 0; j < list.Count; j++)
 			{
-				if (Array.IndexOf<string>(array, list[j].id) < 0 && list[j].star == star)
+				if (Array.IndexOf<string>(ballOwned, list[j].id) < 0 && list[j].star == star)
 				{
 					candidates.Add(list[j]);
 				}
@@ -953,10 +922,7 @@ public class MenuController : MonoBehaviour
 				int index = UnityEngine.Random.Range(0, candidates.Count);
 				BallData ballData = candidates[index];
 				SaveGame.instance.setKey(SaveGame.instance.getKey(StaticVar.keySaveGame[27]) + "," + ballData.id, StaticVar.keySaveGame[27]);
-				Mode.instance.ballOwned = SaveGame.instance.getKey(StaticVar.keySaveGame[27]).Split(new char[]
-				{
-					','
-				});
+				Mode.instance.ballOwned = SaveGame.instance.getKey(StaticVar.keySaveGame[27]).Split(',');
 				return ballData;
 			}
 			if (star == 2)
