@@ -74,7 +74,6 @@ public class CustomizeController : MonoBehaviour
         Mode.instance.loadKickerData();
         List<KickerInfo> kickerData = Mode.instance.kickerData;
         List<string> kickerOwned = Mode.instance.kickerOwned;
-        List<string> kickerIDs = this.kickerIDs;
         // Destroy is deferred until the end of the frame, so iterating the children while
         // destroying them does not skip entries.
         if (kickerListNormal.GetChildCount() > 0)
@@ -381,16 +380,16 @@ public class CustomizeController : MonoBehaviour
             }
             // Slot buttons are named from 1, so chooseKicker 1 writes kickerIDs[0].
             kickerIDs[chooseKicker - 1] = ID;
-            JSONArray tmp = new JSONArray();
+            JSONArray lineup = new JSONArray();
             for (int i = 0; i < kickerIDs.Count; i++)
             {
 
-                tmp.Add(kickerIDs[i]);
+                lineup.Add(kickerIDs[i]);
             }
             // The same lineup JSON is written under both key 1 and key 2, so both stay identical
             // after every swap.
-            SaveGame.instance.setKey(tmp.ToString(), StaticVar.keySaveGame[1]);
-            SaveGame.instance.setKey(tmp.ToString(), StaticVar.keySaveGame[2]);
+            SaveGame.instance.setKey(lineup.ToString(), StaticVar.keySaveGame[1]);
+            SaveGame.instance.setKey(lineup.ToString(), StaticVar.keySaveGame[2]);
             chooseKickerClickUp(kickerListParent.transform.GetChild(0).gameObject);
         }
         loadKicker();
@@ -726,28 +725,28 @@ public class CustomizeController : MonoBehaviour
 
     public void upgradeOk()
     {
-        JSONNode kickerOwnedInfo = JSONNode.Parse(SaveGame.instance.getKey(StaticVar.keySaveGame[28]));
+        JSONNode kickerLevels = JSONNode.Parse(SaveGame.instance.getKey(StaticVar.keySaveGame[28]));
         // Key 28 and key 29 are walked with the same index i, so both arrays must list kickers in
         // the same order.
-        JSONNode kickerInfo = JSONNode.Parse(SaveGame.instance.getKey(StaticVar.keySaveGame[29]));
-        for (int i = 0; i < kickerInfo.Count; i++)
+        JSONNode kickerBlocks = JSONNode.Parse(SaveGame.instance.getKey(StaticVar.keySaveGame[29]));
+        for (int i = 0; i < kickerBlocks.Count; i++)
         {
-            if (kickerInfo[i]["ID"] == nameKickerUpgrade)
+            if (kickerBlocks[i]["ID"] == nameKickerUpgrade)
             {
                 // The upgrade cost is indexed by the current level - 1. At level 2 it charges
                 // costUpgrades[1].
-                if (StaticVar.checkCoin(StaticVar.costUpgrades[kickerOwnedInfo[i]["Level"].AsInt - 1]))
+                if (StaticVar.checkCoin(StaticVar.costUpgrades[kickerLevels[i]["Level"].AsInt - 1]))
                 {
-                    SaveGame.instance.changeCoin(-StaticVar.costUpgrades[kickerOwnedInfo[i]["Level"].AsInt - 1]);
+                    SaveGame.instance.changeCoin(-StaticVar.costUpgrades[kickerLevels[i]["Level"].AsInt - 1]);
                     // The blocks required for this level are consumed, and any surplus carries
                     // over. For example, 12 blocks with a requirement of 10 leaves 2.
-                    kickerInfo[i]["Block"].AsInt -= StaticVar.levelKicker[kickerOwnedInfo[i]["Level"].AsInt - 1];
-                    kickerOwnedInfo[i]["Level"].AsInt++;
-                    Debug.Log(kickerInfo[i]["ID"] + "   " + kickerInfo[i]["Block"].AsInt + "  " + kickerOwnedInfo[i]["Level"].AsInt + "   " + kickerOwnedInfo[i]["ID"]);
+                    kickerBlocks[i]["Block"].AsInt -= StaticVar.levelKicker[kickerLevels[i]["Level"].AsInt - 1];
+                    kickerLevels[i]["Level"].AsInt++;
+                    Debug.Log(kickerBlocks[i]["ID"] + "   " + kickerBlocks[i]["Block"].AsInt + "  " + kickerLevels[i]["Level"].AsInt + "   " + kickerLevels[i]["ID"]);
                     // Both records are saved only after the coin change, and only when the charge
                     // succeeded.
-                    SaveGame.instance.setKey(kickerOwnedInfo.ToString(), StaticVar.keySaveGame[28]);
-                    SaveGame.instance.setKey(kickerInfo.ToString(), StaticVar.keySaveGame[29]);
+                    SaveGame.instance.setKey(kickerLevels.ToString(), StaticVar.keySaveGame[28]);
+                    SaveGame.instance.setKey(kickerBlocks.ToString(), StaticVar.keySaveGame[29]);
                     loadKicker();
                     nameKickerUpgrade = string.Empty;
                     customizePanel2.transform.GetChild(3).gameObject.SetActive(false);
@@ -755,7 +754,7 @@ public class CustomizeController : MonoBehaviour
                 }
                 else
                 {
-                    UIController.instance.setNoticationText("You are not enough " + StaticVar.convertGoldIntToString(StaticVar.costUpgrades[kickerOwnedInfo[i]["Level"].AsInt - 1]) + " gold !!!");
+                    UIController.instance.setNoticationText("You are not enough " + StaticVar.convertGoldIntToString(StaticVar.costUpgrades[kickerLevels[i]["Level"].AsInt - 1]) + " gold !!!");
                 }
 
                 break;

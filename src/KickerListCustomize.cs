@@ -46,18 +46,18 @@ public class KickerListCustomize : MonoBehaviour {
 		string name = g.name;
 		CustomizeController.instance.nameKickerUpgrade = name;
 		// Key 28 holds a JSON array of objects with ID and Level fields.
-		var j = JSON.Parse (SaveGame.instance.getKey (StaticVar.keySaveGame [28]));
+		var levels = JSON.Parse (SaveGame.instance.getKey (StaticVar.keySaveGame [28]));
 		// A figure missing from the level list counts as level 1.
-		int i = 1;
-		for (int z = 0; z < j.Count; z ++) {
-			if (j [z] ["ID"] == name) {
-				i = j[z]["Level"].AsInt;
+		int level = 1;
+		for (int z = 0; z < levels.Count; z ++) {
+			if (levels [z] ["ID"] == name) {
+				level = levels[z]["Level"].AsInt;
 				break;
 			}
 		}
 		Transform t = CustomizeController.instance.customizePanel2.transform.GetChild(3);
 		// Level n costs costUpgrades[n - 1], so a level past the array's length throws.
-		t.GetChild(0).GetChild(0).GetComponent<UnityEngine.UI.Text>().text = "You want use " + StaticVar.convertGoldIntToString(StaticVar.costUpgrades[i - 1]) + " gold to upgrades kicker !!!";
+		t.GetChild(0).GetChild(0).GetComponent<UnityEngine.UI.Text>().text = "You want use " + StaticVar.convertGoldIntToString(StaticVar.costUpgrades[level - 1]) + " gold to upgrades kicker !!!";
 		t.gameObject.SetActive(true);
 		Turtorial.instance.setTutorial (8);
 	}

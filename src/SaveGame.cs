@@ -102,17 +102,17 @@ public class SaveGame : MonoBehaviour {
 	/// </summary>
 	public bool checkTutorial() {
 		string s = instance.getKey(StaticVar.keySaveGame[30]);
-		var tem = s.Split(',');
+		var steps = s.Split(',');
 		// The tutorial string must contain at least 17 comma-separated entries, or indexing
 		// throws.
-		if(tem[0].Trim() == "0"){
+		if(steps[0].Trim() == "0"){
 			return false;
 		}
 		for(int i = 0 ; i < 18 ; i++){
 			if(i >= 17){
 				return true;
 			}
-			else if(tem[i].Trim() == "0" ){
+			else if(steps[i].Trim() == "0" ){
 				break;
 			}
 		}

@@ -72,10 +72,9 @@ public class UIController : MonoBehaviour {
         } else {
             t = team_2;
         }
-        foreach (Transform tt in t) {
-            if (tt.gameObject.activeSelf) {
-                Kicker s = tt.GetComponent<Kicker>();
-                s.setAnim(anim);
+        foreach (Transform child in t) {
+            if (child.gameObject.activeSelf) {
+                child.GetComponent<Kicker>().setAnim(anim);
             }
         }
     }
@@ -144,8 +143,6 @@ public class UIController : MonoBehaviour {
         if (i <= SaveGame.instance.getKey(StaticVar.keySaveGame[7], 0)) {
             Mode.instance.level = i;
             Mode.instance.trainer = new Trainer().convertTrainer (i);
-            string s = Mode.instance.trainer.NameTrainer;
-			JSONNode J = Mode.instance.getFormationBot (i);
             Mode.instance.loadFormationKicker();
 			Mode.instance.formationTeamNumber_2 = i;
             Mode.instance.kickerInfoTeam_2 = Mode.instance.trainer.Kickers;
@@ -176,15 +173,15 @@ public class UIController : MonoBehaviour {
 			// checkAddGift finds a free gift slot. The roll uses the weights stored for the
 			// current trainer's ID.
 			if (g.name == "DeadPanel" && UIController.instance.checkAddGift () != -1 && StaticVar.checkMode()) {
-				JSONNode s = JSONNode.Parse (StaticVar.levelGoldEarn) [Mode.instance.trainer.ID];
-				int[] a = new int[]{s [1].AsInt, s [2].AsInt, s [3].AsInt};
+				JSONNode levelEarn = JSONNode.Parse (StaticVar.levelGoldEarn) [Mode.instance.trainer.ID];
+				int[] weights = new int[]{levelEarn [1].AsInt, levelEarn [2].AsInt, levelEarn [3].AsInt};
 				// Range(0, 10000) % 100 gives a roll of 0..99, compared against cumulative
 				// percentage weights. With weights 50, 30, 20: a roll of 0..49 gives box 0 (2H),
 				// 50..79 gives box 1 (4H), and 80..99 gives box 2 (8H).
 				int rand = UnityEngine.Random.Range (0, 10000) % 100;
-				if (rand < a [0]) {
+				if (rand < weights [0]) {
 					rand = 0;
-				} else if (rand < a [0] + a [1]) {
+				} else if (rand < weights [0] + weights [1]) {
 					rand = 1;
 				} else {
 					rand = 2;
@@ -327,7 +324,7 @@ public class UIController : MonoBehaviour {
 						// Formation_6 and 23 reads row 2 of Formation_7.
 						if (n < 20) {
 							JSONNode js = JSONNode.Parse (StaticVar.Formation_6) [n % 10 - 1];
-							Transform ttt = noticationPanel.GetChild (2).GetChild (1).GetChild (1);
+							Transform preview = noticationPanel.GetChild (2).GetChild (1).GetChild (1);
 							// The preview has seven player slots. Slots past the formation's count
 							// are hidden, but slots in use are never re-shown here.
 							for (int t = 0; t < 7; t++) {
@@ -338,23 +335,23 @@ public class UIController : MonoBehaviour {
 									string[] ss = ((string)js [t]).Split ('_');
 									float f1 = float.Parse (ss [0]);
 									float f2 = float.Parse (ss [1]);
-									ttt.GetChild (t).GetComponent<RectTransform> ().localPosition = new Vector2 (f1 * 21, f2 * 23);
+									preview.GetChild (t).GetComponent<RectTransform> ().localPosition = new Vector2 (f1 * 21, f2 * 23);
 								} else {
-									ttt.GetChild (t).gameObject.SetActive (false);
+									preview.GetChild (t).gameObject.SetActive (false);
 								}
 							}
 							noticationPanel.GetChild (2).gameObject.SetActive (true);
 						} else {
 							JSONNode js = JSONNode.Parse (StaticVar.Formation_7) [n % 10 - 1];
-							Transform ttt = noticationPanel.GetChild (2).GetChild (1).GetChild (1);
+							Transform preview = noticationPanel.GetChild (2).GetChild (1).GetChild (1);
 							for (int t = 0; t < 7; t++) {
 								if (t < js.Count) {
 									string[] ss = ((string)js [t]).Split ('_');
 									float f1 = float.Parse (ss [0]);
 									float f2 = float.Parse (ss [1]);
-									ttt.GetChild (t).GetComponent<RectTransform> ().localPosition = new Vector2 (f1 * 21, f2 * 23);
+									preview.GetChild (t).GetComponent<RectTransform> ().localPosition = new Vector2 (f1 * 21, f2 * 23);
 								} else {
-									ttt.GetChild (t).gameObject.SetActive (false);
+									preview.GetChild (t).gameObject.SetActive (false);
 								}
 							}
 							noticationPanel.GetChild (2).gameObject.SetActive (true);
@@ -735,8 +732,6 @@ public class UIController : MonoBehaviour {
             Mode.instance.level++;
             if (Mode.instance.level <= SaveGame.instance.getKey (StaticVar.keySaveGame [7], 0)) {
                 Mode.instance.trainer = new Trainer().convertTrainer (Mode.instance.level);
-                string s = Mode.instance.trainer.NameTrainer;
-                JSONNode J = Mode.instance.getFormationBot (Mode.instance.level);
                 Mode.instance.loadFormationKicker();
                 Mode.instance.formationTeamNumber_2 = Mode.instance.level;
                 Mode.instance.kickerInfoTeam_2 = Mode.instance.trainer.Kickers;

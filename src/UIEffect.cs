@@ -33,18 +33,18 @@ public class UIEffect : MonoBehaviour
         if (go != null)
         {
             Image image = go.GetComponent<Image>();
-            float bg = 0.1f;
+            float step = 0.1f;
             for (int i = 0; i < 15; i++)
             {
                 yield return new WaitForSeconds(0.02f);
-                image.fillAmount += bg;
+                image.fillAmount += step;
                 image.color = new Color(image.color.r, image.color.g, image.color.b, image.fillAmount * image.fillAmount);
             }
             yield return new WaitForSeconds(0.25f);
             for (int i = 0; i < 15; i++)
             {
                 yield return new WaitForSeconds(0.02f);
-                image.fillAmount -= bg;
+                image.fillAmount -= step;
                 image.color = new Color(image.color.r, image.color.g, image.color.b, image.fillAmount);
             }
         }
@@ -57,17 +57,17 @@ public class UIEffect : MonoBehaviour
     IEnumerator fillSlideIn(string g)
     {
         Image image = GameObject.Find(g).GetComponent<Image>();
-        float bg = 0.07f;
+        float step = 0.07f;
         for (int i = 0; i < 50; i++)
         {
             yield return new WaitForSeconds(0.02f);
-            image.fillAmount += bg;
+            image.fillAmount += step;
         }
         yield return new WaitForSeconds(0.4f);
         for (int i = 0; i < 50; i++)
         {
             yield return new WaitForSeconds(0.02f);
-            image.fillAmount -= bg;
+            image.fillAmount -= step;
         }
     }
     /// <summary>
