@@ -141,17 +141,16 @@ public class Joystick : MonoBehaviour {
     public float getForce()
     {
         int gold = 0;
-        int force = 0;
-        List<KickerInfo> kickerInfos = Mode.instance.kickerInfoTeam_1;
-        foreach (KickerInfo k in kickerInfos)
+        int ballForce = 0;
+        foreach (KickerInfo k in Mode.instance.kickerInfoTeam_1)
         {
             gold += k.gold;
         }
-        force = Mode.instance.getBallChoose().force;
+        ballForce = Mode.instance.getBallChoose().force;
         Mode.instance.gold = gold + Mode.instance.getBallChoose().gold;
         // The ball's force is a percentage bonus on the base force: force 50 gives 1.5 ×
         // StaticVar.forceBall, force 0 gives the base value.
-        return ((force / 100f) + 1f) * StaticVar.forceBall;
+        return ((ballForce / 100f) + 1f) * StaticVar.forceBall;
     }
 
     public void checkIDTurn()
@@ -391,12 +390,12 @@ public class Joystick : MonoBehaviour {
                 circle.SetActive(true);
                 float sizeYElement = 2;
                 arrow.size = new Vector2((sizeYElement + 2) / 2.5f, sizeYElement+2);
-                Vector2 end = circleCast(new Circle(kickerTurn.kickerGameObject.transform.position,
+                Vector2 bouncePoint = circleCast(new Circle(kickerTurn.kickerGameObject.transform.position,
                     kickerTurn.kickerGameObject.GetComponent<CircleCollider2D>().radius, direction,
                     "Ball"), 50).Origin;
                 // The trail length follows the distance to the first bounce point: a hit 2 units
                 // away gives 2 × 4 + StaticVar.radius × 4.
-                arrowEffect.size = new Vector2((end -
+                arrowEffect.size = new Vector2((bouncePoint -
                     (Vector2)kickerTurn.kickerGameObject.transform.position).magnitude * 4 + StaticVar.radius * 4, 2.41f);
                 float angle = Vector2.SignedAngle(Vector2.up, direction);
                 circle.transform.GetChild(0).localEulerAngles = new Vector3(0, 0, angle);
@@ -473,8 +472,7 @@ public class Joystick : MonoBehaviour {
                 if (distance.magnitude > 1.5f)
                 {
                     // The drag length sets only the direction; every shot uses the same strength.
-                    Vector2 force = direction * this.force;
-                    Ball.instance.shoot(force);
+                    Ball.instance.shoot(direction * force);
                     begin = new Vector2(0, 0);
                     end = new Vector2(0, 0);
                 }
@@ -561,12 +559,8 @@ public class Joystick : MonoBehaviour {
     /// </summary>
     public Circle circleCast(Circle circle, float distance)
     {
-        Collider2D[] colliders = new Collider2D[0];
-        colliders = Physics2D.OverlapCircleAll(circle.Origin, circle.Radius * 50, layer);
-
-        RaycastHit2D hit = new RaycastHit2D();
         // The cast starts about two ball radii ahead so it does not hit the kicker itself.
-        hit = Physics2D.CircleCast(circle.Origin + circle.Direction * (StaticVar.radius+0.01f) * 2
+        RaycastHit2D hit = Physics2D.CircleCast(circle.Origin + circle.Direction * (StaticVar.radius+0.01f) * 2
             / circle.Direction.magnitude, circle.Radius * StaticVar.radiusOffset, circle.Direction, distance, layer);
         if (hit.collider != null)
         {

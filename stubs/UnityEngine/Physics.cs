@@ -1,6 +1,6 @@
 // Stand-in for Unity's 2D physics: a Rigidbody2D moves its transform by its velocity each fixed
-// step (Engine.Frame), and CircleCast / OverlapCircleAll are real queries against the active,
-// enabled circle colliders. Contacts are not simulated: the host reports them (Host "hit").
+// step (Engine.Frame), and CircleCast is a real query against the active, enabled circle
+// colliders. Contacts are not simulated: the host reports them (Host "hit").
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -73,14 +73,6 @@ namespace UnityEngine
                 best = new RaycastHit2D { collider = c, centroid = at, distance = t, normal = t == 0 ? -d : (at - center).normalized };
             }
             return best.collider == null ? new RaycastHit2D() : best;
-        }
-
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
-        {
-            List<Collider2D> found = new List<Collider2D>();
-            foreach (CircleCollider2D c in Colliders(layerMask))
-                if (Vector2.Distance(point, c.transform.position) <= radius + c.radius) found.Add(c);
-            return found.ToArray();
         }
     }
 }
